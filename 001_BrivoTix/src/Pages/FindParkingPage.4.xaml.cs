@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace BrivoTix.Pages
+{
+    public partial class FindParkingPage : BaseContentPage
+    {
+    }
+}
