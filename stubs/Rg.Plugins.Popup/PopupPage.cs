@@ -1,0 +1,30 @@
+// Stand-in for Rg.Plugins.Popup's PopupPage: a ContentPage shown over the current screen by
+// PopupNavigation instead of being pushed on a navigation stack.
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty =
+            BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
+
+        public bool CloseWhenBackgroundIsClicked
+        {
+            get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty);
+            set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
+        }
+
+        /// <summary>
+        /// Called by the host when the user taps outside the popup's content.
+        /// </summary>
+        public void SendBackgroundClick()
+        {
+            if (CloseWhenBackgroundIsClicked)
+            {
+                PopupNavigation.RemovePageAsync(this);
+            }
+        }
+    }
+}
