@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Xamarin.Forms;
@@ -84,9 +85,9 @@ namespace Prism.Ioc
                 .OrderByDescending(c => c.GetParameters().Length)
                 .FirstOrDefault()
                 ?? throw new InvalidOperationException($"{type.FullName} is not registered and has no resolvable constructor");
-            return constructor.Invoke(constructor.GetParameters()
+            return constructor.Invoke(BindingFlags.DoNotWrapExceptions, null, constructor.GetParameters()
                 .Select(p => CanResolve(p.ParameterType) ? Resolve(p.ParameterType, navigation) : p.DefaultValue)
-                .ToArray());
+                .ToArray(), null);
         }
 
         internal IContainerRegistry RegisterPage(Type view, Type viewModel, string name)

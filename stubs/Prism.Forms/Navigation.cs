@@ -184,7 +184,7 @@ namespace Prism.Navigation
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine($"[Prism] navigation failed: {ex.Message}");
+                Console.Error.WriteLine($"[Prism] navigation failed: {ex.GetType().Name}: {ex.Message}");
                 return new NavigationResult(ex);
             }
         }
@@ -219,28 +219,22 @@ namespace Prism.Navigation
 
                 var page = container.CreatePage(parts[0]);
                 Lifecycle.Initialize(page, segmentParameters);
-                if (context != null)
-                    Lifecycle.InvokeShown<INavigationAware>(context, a => a.OnNavigatedFrom(segmentParameters));
                 if (context == null)
                 {
                     var old = application.MainPage;
-                    while (old?.Navigation.ModalStack.Count > 0)
-                        Lifecycle.Destroy(await old.Navigation.PopModalAsync(false));
+                    var left = await CloseOverlays(old);
                     application.MainPage = page;
-                    if (old != null)
-                        Lifecycle.Destroy(old);
-                }
-                else if (container.Popups && page is PopupPage popup)
-                {
-                    await PopupNavigation.PushAsync(popup, animated);
-                }
-                else if (useModalNavigation != true && (context as NavigationPage ?? Lifecycle.NavigationPageOf(context)) is NavigationPage navigationPage)
-                {
-                    await navigationPage.PushAsync(page, animated);
+                    left.Append(old).Where(p => p != null).ToList().ForEach(Lifecycle.Destroy);
                 }
                 else
                 {
-                    await application.MainPage.Navigation.PushModalAsync(page, animated);
+                    Lifecycle.InvokeShown<INavigationAware>(context, a => a.OnNavigatedFrom(segmentParameters));
+                    if (container.Popups && page is PopupPage popup)
+                        await PopupNavigation.PushAsync(popup, animated);
+                    else if (useModalNavigation != true && (context as NavigationPage ?? Lifecycle.NavigationPageOf(context)) is NavigationPage navigationPage)
+                        await navigationPage.PushAsync(page, animated);
+                    else
+                        await application.MainPage.Navigation.PushModalAsync(page, animated);
                 }
 
                 Lifecycle.InvokeShown<INavigationAware>(page, a => a.OnNavigatedTo(segmentParameters));
@@ -305,22 +299,30 @@ namespace Prism.Navigation
         {
             var backParameters = Copy(parameters, NavigationMode.Back);
             var main = Application.Current.MainPage;
-            var navigationPage = main as NavigationPage;
-            var left = PopupNavigation.PopupStack.Reverse<Page>()
-                .Concat(main.Navigation.ModalStack.Reverse())
-                .Concat(navigationPage?.Navigation.NavigationStack.Skip(1).Reverse() ?? Enumerable.Empty<Page>())
-                .ToList();
+            var from = Lifecycle.Visible();
+            var left = await CloseOverlays(main);
+            if (main is NavigationPage navigationPage)
+            {
+                left.AddRange(navigationPage.Navigation.NavigationStack.Skip(1).Reverse());
+                await navigationPage.PopToRootAsync(false);
+            }
+
             if (left.Count == 0)
                 return;
-            Lifecycle.InvokeShown<INavigationAware>(Lifecycle.Visible(), a => a.OnNavigatedFrom(backParameters));
-            foreach (var popup in PopupNavigation.PopupStack.ToList())
-                await PopupNavigation.RemovePageAsync(popup, false);
-            while (main.Navigation.ModalStack.Count > 0)
-                await main.Navigation.PopModalAsync(false);
-            if (navigationPage != null)
-                await navigationPage.PopToRootAsync(false);
+            Lifecycle.InvokeShown<INavigationAware>(from, a => a.OnNavigatedFrom(backParameters));
             Lifecycle.InvokeShown<INavigationAware>(Lifecycle.Visible(), a => a.OnNavigatedTo(backParameters));
             left.ForEach(Lifecycle.Destroy);
+        }
+
+        /// <summary>Closes every popup and modal page; returns them, the topmost first.</summary>
+        static async Task<List<Page>> CloseOverlays(Page main)
+        {
+            var closed = PopupNavigation.PopupStack.Reverse<Page>().ToList();
+            foreach (PopupPage popup in closed)
+                await PopupNavigation.RemovePageAsync(popup, false);
+            while (main?.Navigation.ModalStack.Count > 0)
+                closed.Add(await main.Navigation.PopModalAsync(false));
+            return closed;
         }
     }
 }
