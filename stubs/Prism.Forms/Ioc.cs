@@ -56,9 +56,10 @@ namespace Prism.Ioc
         public IContainerRegistry RegisterSingleton<TFrom, TTo>() where TTo : TFrom
         {
             object instance = null;
+            var gate = new object();
             Register(typeof(TFrom), _ =>
             {
-                lock (factories)
+                lock (gate)
                     return instance ??= Create(typeof(TTo), null);
             });
             return this;
