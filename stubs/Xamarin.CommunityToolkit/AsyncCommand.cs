@@ -23,7 +23,10 @@ namespace Xamarin.CommunityToolkit.ObjectModel
 
         public Task ExecuteAsync() => execute();
 
-        public async void Execute(object parameter) => await ExecuteAsync();
+        public void Execute(object parameter) => Run(ExecuteAsync());
+
+        // Lets the run go on without waiting; an exception of it is thrown on the caller's context.
+        internal static async void Run(Task task) => await task;
     }
 
     public class AsyncCommand<T> : ICommand
@@ -43,15 +46,12 @@ namespace Xamarin.CommunityToolkit.ObjectModel
 
         public Task ExecuteAsync(T parameter) => execute(parameter);
 
-        public async void Execute(object parameter)
+        public void Execute(object parameter)
         {
             // The parameter must be a T; null stands for default(T).
-            if (parameter is T value)
-                await ExecuteAsync(value);
-            else if (parameter == null && default(T) == null)
-                await ExecuteAsync(default);
-            else
+            if (!(parameter is T) && !(parameter == null && default(T) == null))
                 throw new InvalidCastException($"{nameof(AsyncCommand<T>)} expects a parameter of type {typeof(T).Name}, got {parameter?.GetType().Name ?? "null"}");
+            AsyncCommand.Run(ExecuteAsync((T)parameter));
         }
     }
 }
