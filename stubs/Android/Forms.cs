@@ -39,7 +39,6 @@ namespace Xamarin.Forms.Platform.Android
         {
             this.application = application ?? throw new System.ArgumentNullException(nameof(application));
             Application.SetCurrentApplication(application);
-            Headless.HeadlessPlatform.Settle();
         }
 
         protected override void OnCreate(Bundle savedInstanceState) => base.OnCreate(savedInstanceState);

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -39,9 +40,13 @@ namespace Headless
         // The last permission request the app made, until it is answered.
         public static (string[] Permissions, int RequestCode)? PendingPermissionRequest { get; private set; }
 
-        // Starts the app as the launcher does: the activity is created, started and resumed.
+        // Starts the app as the launcher does: the activity is created, started and resumed, and
+        // its first screen is shown. A launch after another plays a new process: the messages
+        // the earlier app subscribed to are dropped.
         public static T Launch<T>(Intent intent = null) where T : Activity, new()
         {
+            if (Activity != null)
+                typeof(Xamarin.Forms.MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             var activity = new T { Intent = intent ?? new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher) };
             Activity = activity;
             activity.PerformCreate(null);
