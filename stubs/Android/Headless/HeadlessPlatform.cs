@@ -29,7 +29,7 @@ namespace Headless
         public static MainLoop Loop { get; private set; }
 
         // How long Settle waits for more work after the last, and at most.
-        public static TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(200);
+        public static TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(300);
         public static TimeSpan MaxSettle { get; set; } = TimeSpan.FromSeconds(10);
 
         // Open alerts, action sheets and prompts, newest last; answers given ahead are used first.

@@ -54,8 +54,11 @@ namespace Headless
             return line?.Number ?? throw new InvalidOperationException($"\"{text}\" is not on the screen:\n{Screen.text}");
         }
 
+        // What the last print numbered, in its order (elements, cells, list items).
+        public static IEnumerable<object> Targets => lines.Select(l => l.Target is RowRef r ? r.Cell : l.Target is ItemRef i ? i.Item : l.Target);
+
         // The element (or list row) behind a number.
-        public static object Target(int number) => Get(number).Target is RowRef r ? r.Cell : Get(number).Target is ItemRef i ? i.Item : Get(number).Target;
+        public static object Target(int number) => Targets.ElementAt(Get(number).Number - 1);
 
         public static void Tap(string text) => Tap(Find(text));
         public static void Type(string text, string value) => Type(Find(text), value);
@@ -314,7 +317,10 @@ namespace Headless
                     foreach (var span in label.FormattedText?.Spans.Where(s => s.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) ?? Enumerable.Empty<Span>())
                         Add(depth + 1, "Link", span.Text, span);
                     return;
-                case Button button: Add(depth, "Button", button.Text, button, $"[{button.Text}]{off}"); return;
+                case Button button:
+                    var caption = button.Text ?? button.AutomationId ?? button.ImageSource?.ToString();
+                    Add(depth, "Button", caption, button, $"[{caption}]{off}");
+                    return;
                 case ImageButton button: Add(depth, "ImageButton", button.AutomationId ?? button.Source?.ToString(), button, (button.AutomationId ?? button.Source?.ToString()) + off); return;
                 case Entry entry: Add(depth, "Entry", entry.Placeholder ?? entry.Text, entry, Input(entry.Text, entry.Placeholder) + (entry.IsPassword ? " (password)" : "") + off); return;
                 case Editor editor: Add(depth, "Editor", editor.Placeholder ?? editor.Text, editor, Input(editor.Text, editor.Placeholder) + off); return;
@@ -348,7 +354,7 @@ namespace Headless
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
                 Walk(child, depth, inner);
             if (own != null && inner != null)
-                own.Key = own.Text = string.Join(" | ", inner) + off;
+                own.Key = own.Text = (inner.Count > 0 ? string.Join(" | ", inner) : element.AutomationId ?? (element as Image)?.Source?.ToString()) + off;
         }
 
         static void Rows(ListView list, int depth)
