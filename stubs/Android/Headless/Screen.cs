@@ -74,6 +74,7 @@ namespace Headless
                 case CheckBox c: if (c.IsEnabled) c.IsChecked = !c.IsChecked; break;
                 case RadioButton r: if (r.IsEnabled) r.IsChecked = true; break;
                 case MenuItem item: if (item.IsEnabled) ((IMenuItemController)item).Activate(); break;
+                case RowRef row when !row.Cell.IsEnabled || !row.List.IsEnabled: break;
                 case RowRef row when row.Group >= 0: row.List.NotifyRowTapped(row.Group, row.Index, row.Cell); break;
                 case RowRef row: row.List.NotifyRowTapped(row.Index, row.Cell); break;
                 case ItemRef item: Select(item); break;
