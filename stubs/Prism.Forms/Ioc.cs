@@ -114,6 +114,11 @@ namespace Prism.Ioc
             var navigation = new PageNavigationService(this, null);
             var page = (Page)Create(PageType(name), navigation);
             navigation.Page = page;
+            if (page is NavigationPage navigationPage)
+            {
+                navigationPage.Popped += (sender, e) => Lifecycle.SystemGoBack(e.Page);
+            }
+
             foreach (var each in page is TabbedPage tabs ? tabs.Children.Prepend(page) : new[] { page })
             {
                 if (!each.IsSet(ViewModelLocator.AutowireViewModelProperty))

@@ -129,6 +129,23 @@ namespace Prism.Navigation
 
         internal static void Destroy(Page page) => Invoke<IDestructible>(All(page).Reverse(), d => d.Destroy());
 
+        /// <summary>Above zero while the navigation service itself changes the pages.</summary>
+        internal static int Navigating;
+
+        /// <summary>
+        /// A page popped by the system (back button), not by the navigation service: the page
+        /// below is navigated to with NavigationMode.Back and the popped page is destroyed.
+        /// </summary>
+        internal static void SystemGoBack(Page left)
+        {
+            if (Navigating > 0)
+                return;
+            var parameters = new NavigationParameters { Mode = NavigationMode.Back };
+            InvokeShown<INavigationAware>(left, a => a.OnNavigatedFrom(parameters));
+            InvokeShown<INavigationAware>(Visible(), a => a.OnNavigatedTo(parameters));
+            Destroy(left);
+        }
+
         /// <summary>The topmost modal page, else the main page.</summary>
         internal static Page Top()
         {
@@ -177,6 +194,7 @@ namespace Prism.Navigation
         /// <summary>A failed navigation is answered in the result, not thrown.</summary>
         static async Task<INavigationResult> Run(Func<Task> navigation)
         {
+            Lifecycle.Navigating++;
             try
             {
                 await navigation();
@@ -186,6 +204,10 @@ namespace Prism.Navigation
             {
                 Console.Error.WriteLine($"[Prism] navigation failed: {ex.GetType().Name}: {ex.Message}");
                 return new NavigationResult(ex);
+            }
+            finally
+            {
+                Lifecycle.Navigating--;
             }
         }
 

@@ -24,6 +24,7 @@ namespace Prism
             Container = ContainerLocator.Container = container;
             container.Register(typeof(INavigationService), navigation => navigation ?? new PageNavigationService(container, null));
             container.RegisterSingleton<IPageDialogService, PageDialogService>();
+            ModalPopped += (sender, e) => Lifecycle.SystemGoBack(e.Modal);
             initializer?.RegisterTypes(container);
             RegisterTypes(container);
             NavigationService = container.Resolve<INavigationService>();
