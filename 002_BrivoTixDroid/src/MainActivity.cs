@@ -15,7 +15,7 @@ using System.Diagnostics;
 using System.Globalization;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.GoogleMaps.Android;
+using Xamarin.Forms.Platform.Android;
 using AppActivity = BrivoTix.Droid.Services.LocalNotificationService;
 
 namespace BrivoTix.Droid

@@ -1,7 +1,7 @@
 // Stands in for the Android-only start-up calls of Xamarin.Essentials, ZXing.Net.Mobile,
 // Rg.Plugins.Popup, Xamarin.Forms.GoogleMaps and FFImageLoading: off a phone they have no native
-// part to set up, so they only record that they ran (and Essentials the activity and the
-// permission results it was given).
+// part to set up, so they only record that they ran (Essentials also keeps the activity and the
+// permission results it was given; Rg.Plugins.Popup has the host show its popup stack).
 using System.Collections.Generic;
 using Android.App;
 using Android.Content.PM;
@@ -41,7 +41,12 @@ namespace Rg.Plugins.Popup
     {
         public static bool IsInitialized { get; private set; }
 
-        public static void Init(global::Android.Content.Context context) => IsInitialized = true;
+        public static void Init(global::Android.Content.Context context)
+        {
+            Headless.HeadlessPlatform.Overlays = () => Services.PopupNavigation.PopupStack;
+            Headless.HeadlessPlatform.CloseOverlay = page => Services.PopupNavigation.RemovePageAsync((Pages.PopupPage)page);
+            IsInitialized = true;
+        }
     }
 }
 
