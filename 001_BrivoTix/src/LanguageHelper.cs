@@ -6,6 +6,16 @@ namespace BrivoTix
 {
     public static class LanguageHelper
     {
+        /// <summary>
+        /// Shows the app in the phone's language: XAML texts, Strings and GetText all follow it.
+        /// </summary>
+        public static void SetupLocalization()
+        {
+            var culture = Prism.PrismApplicationBase.Current.Container.Resolve<IDeviceService>().GetLanguage();
+            TranslateExtension.SetCulture(culture);
+            Resources.Strings.Culture = culture;
+        }
+
         public static string CurrentLanguage()
         {
             try

@@ -1,0 +1,7 @@
+namespace BrivoTix.Constants
+{
+    public static class MessageKey
+    {
+        public const string ProfileTabChangeIcon = nameof(ProfileTabChangeIcon);
+    }
+}

@@ -1,0 +1,8 @@
+namespace BrivoTix
+{
+    public enum Direction
+    {
+        Departure,
+        Arrival
+    }
+}
