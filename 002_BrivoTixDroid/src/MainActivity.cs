@@ -100,14 +100,14 @@ namespace BrivoTix.Droid
             {
                 if (Intent.HasExtra("flightId"))
                 {
-                    // A missing or unknown type falls back to PushType.flight. The last argument
+                    // A missing or unknown type falls back to PushType.FLIGHT. The last argument
                     // is false here and true in OnNewIntent.
-                    var pushType = System.Enum.TryParse(Intent.GetStringExtra("type"), out PushType type) ? type : PushType.flight;
+                    var pushType = System.Enum.TryParse(Intent.GetStringExtra("type"), out PushType type) ? type : PushType.FLIGHT;
                     Prism.PrismApplicationBase.Current.Container.Resolve<IPushNotification>().PushReceived(Intent.GetStringExtra("flightId"), pushType, null, false);
                 }
                 else if (Intent.HasExtra("pushType"))
                 {
-                    var pushType = System.Enum.TryParse(Intent.GetStringExtra("pushType"), out PushType type) ? type : PushType.flight;
+                    var pushType = System.Enum.TryParse(Intent.GetStringExtra("pushType"), out PushType type) ? type : PushType.FLIGHT;
                     Prism.PrismApplicationBase.Current.Container.Resolve<ILocalNotificationService>().MessageRecieved(pushType);
                 }
                 else if (Intent.HasExtra("origin"))
@@ -176,7 +176,7 @@ namespace BrivoTix.Droid
             {
                 // The type is read from the pushType extra here, while OnCreate reads it from
                 // type.
-                var pushType = System.Enum.TryParse(intent.GetStringExtra("pushType"), out PushType type) ? type : PushType.flight;
+                var pushType = System.Enum.TryParse(intent.GetStringExtra("pushType"), out PushType type) ? type : PushType.FLIGHT;
                 Prism.PrismApplicationBase.Current.Container.Resolve<IPushNotification>().PushReceived(intent.GetStringExtra("flightId"), pushType, null, true);
             }
 
