@@ -8,10 +8,12 @@ namespace BrivoTix
     {
         /// <summary>
         /// Shows the app in the phone's language: XAML texts, Strings and GetText all follow it.
+        /// MainActivity calls it before the app (and its container) exists; the phone's UI
+        /// culture is then the device language.
         /// </summary>
         public static void SetupLocalization()
         {
-            var culture = Prism.PrismApplicationBase.Current.Container.Resolve<IDeviceService>().GetLanguage();
+            var culture = Prism.PrismApplicationBase.Current?.Container.Resolve<IDeviceService>().GetLanguage() ?? CultureInfo.CurrentUICulture;
             TranslateExtension.SetCulture(culture);
             Resources.Strings.Culture = culture;
         }
