@@ -40,7 +40,9 @@ namespace Backend
 
             SignIn.Map(app, store);
             Flights.Map(app, store);
+            Airports.Map(app, store);
             Profile.Map(app, store);
+            Tips.Map(app, store);
 
             return app;
         }

@@ -24,7 +24,7 @@ namespace BrivoTix.Services
 
         public const string ApiSetting = "BRIVOTIX_API";
 
-        private static readonly HttpClient client = new HttpClient();
+        protected static readonly HttpClient Client = new HttpClient();
 
         #endregion Fields
 
@@ -97,7 +97,7 @@ namespace BrivoTix.Services
                 {
                     request.Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
                 }
-                using (var response = await client.SendAsync(request))
+                using (var response = await Client.SendAsync(request))
                 {
                     var content = await response.Content.ReadAsStringAsync();
                     if (!response.IsSuccessStatusCode)

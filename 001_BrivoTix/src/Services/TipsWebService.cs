@@ -1,5 +1,3 @@
-using BrivoTix.Models.Bank;
-using BrivoTix.Models.Travel;
 using BrivoTix.Services.Models;
 using System;
 using System.Collections.Generic;

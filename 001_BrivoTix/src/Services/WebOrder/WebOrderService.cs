@@ -1,7 +1,4 @@
-using BrivoTix.Services.Models.Event;
 using BrivoTix.Services.Models;
-using BrivoTix.Services.Models.Talka;
-using BrivoTix.Settings;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

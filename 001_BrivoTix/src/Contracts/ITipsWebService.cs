@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using BrivoTix.Services;
+using BrivoTix.Services.Models;
+
+namespace BrivoTix.Contracts
+{
+    public interface ITipsWebService
+    {
+        Task<Offers> GetTipsTravel(Travel travel);
+        Task<List<Offer>> GetTipsIata(string iata);
+        Task<List<Offer>> GetAllActiveTipsAndOffersIata(string iata);
+    }
+}
