@@ -41,8 +41,8 @@ namespace Backend
             SignIn.Map(app, store);
             Flights.Map(app, store);
             Airports.Map(app, store);
-            Profile.Map(app, store);
             Tips.Map(app, store);
+            Profile.Map(app, store);
 
             return app;
         }
