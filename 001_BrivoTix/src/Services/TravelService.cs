@@ -204,13 +204,13 @@ namespace BrivoTix.Services
 
         private List<T> Load<T>(string key)
         {
-            var json = _preferences.Get(key, null);
+            var json = _preferences.GetString(key);
             return string.IsNullOrEmpty(json) ? new List<T>() : JsonConvert.DeserializeObject<List<T>>(json) ?? new List<T>();
         }
 
         private void Save<T>(string key, List<T> items)
         {
-            _preferences.Set(key, JsonConvert.SerializeObject(items));
+            _preferences.SetString(key, JsonConvert.SerializeObject(items));
         }
     }
 }
