@@ -100,21 +100,6 @@ namespace Backend
                 }
             });
 
-            app.MapPost("/followflight.example/api/v1/followedflights", (HttpContext context, FollowedFlight body) =>
-            {
-                var user = store.UserOf(context);
-                if (user == null)
-                {
-                    return Results.Unauthorized();
-                }
-                if (FindLeg(store, body?.FlightLegId) == null)
-                {
-                    return Results.NotFound();
-                }
-                Follow(store, user.Id, body.FlightLegId, body.Metadata?.GetValueOrDefault("intention") ?? "travel");
-                return Results.Ok();
-            });
-
             app.MapDelete("/followflight.example/api/v1/followedflights/{legId}", (HttpContext context, string legId) =>
             {
                 var user = store.UserOf(context);
