@@ -12,15 +12,6 @@ namespace BrivoTix.Tests
             return started;
         });
 
-        public static Backend.Store Store
-        {
-            get
-            {
-                _ = address.Value;
-                return Backend.Program.Store;
-            }
-        }
-
         public static string Address => address.Value;
     }
 }

@@ -111,7 +111,7 @@ namespace BrivoTix.Services
                 var added = new List<Travel>();
                 if (_profileCore.IsUserLoggedIn())
                 {
-                    foreach (var legId in Get(UnfollowKey))
+                    foreach (var legId in Ids(UnfollowKey))
                     {
                         if (await _followFlightService.Unfollow(legId))
                         {
@@ -127,7 +127,7 @@ namespace BrivoTix.Services
                     else
                     {
                         var known = Get().Select(t => t.Flight?.Id).ToList();
-                        var unfollowed = Get(UnfollowKey);
+                        var unfollowed = Ids(UnfollowKey);
                         foreach (var flight in followed.Where(f => !known.Contains(f.FlightLegId) && !unfollowed.Contains(f.FlightLegId)))
                         {
                             var leg = await _flightWebService.FlightLeg(flight.FlightLegId);
@@ -184,7 +184,7 @@ namespace BrivoTix.Services
             return a.Flight?.Id == b.Flight?.Id && a.TravelContext == b.TravelContext;
         }
 
-        private List<string> Get(string key)
+        private List<string> Ids(string key)
         {
             lock (_lock)
             {
