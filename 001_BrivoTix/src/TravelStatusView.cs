@@ -2,7 +2,7 @@ using BrivoTix.Enums;
 using BrivoTix.Helpers;
 using BrivoTix.Resources;
 using FlightsApi.Shared.Business.Flights.Models;
-using FlightsApi.Shared.Enum;
+using MvvmHelpers;
 using System;
 
 namespace BrivoTix
