@@ -1,0 +1,6 @@
+namespace BrivoTix.Services
+{
+    public class InternalService : BaseRestService, IInternalWebService
+    {
+    }
+}
