@@ -41,6 +41,12 @@ namespace Backend
             SignIn.Map(app, store);
             Flights.Map(app, store);
             Profile.Map(app, store);
+            Payments.Map(app, store);
+            Parking.Map(app, store);
+            EvCharging.Map(app, store);
+            Facilities.Map(app, store);
+            TripPlanner.Map(app, store);
+            Assistance.Map(app, store);
 
             return app;
         }

@@ -54,7 +54,7 @@ namespace BrivoTix.Services.Web.EvChargingService
     }
 
     /// <summary>
-    /// A charging session. Amount is what it cost once it ended.
+    /// A charging session that was paid and started.
     /// </summary>
     public class Transaction
     {
@@ -65,7 +65,5 @@ namespace BrivoTix.Services.Web.EvChargingService
         public string State { get; set; }
         public bool IsActive { get; set; }
         public DateTime StartDate { get; set; }
-        public DateTime? EndDate { get; set; }
-        public double? Amount { get; set; }
     }
 }
