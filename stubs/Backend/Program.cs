@@ -40,6 +40,8 @@ namespace Backend
 
             SignIn.Map(app, store);
             Flights.Map(app, store);
+            Airports.Map(app, store);
+            Tips.Map(app, store);
             Profile.Map(app, store);
             Payments.Map(app, store);
             Parking.Map(app, store);
