@@ -53,7 +53,6 @@ namespace Backend
     public class EvTransaction
     {
         public string TransactionId { get; set; }
-        public string UserId { get; set; }
         public string Iata { get; set; }
         public string ParkingLot { get; set; }
         public string ChargingPointId { get; set; }
@@ -106,7 +105,7 @@ namespace Backend
                 data.ChargingInfo
             }, Store.Json));
 
-            app.MapPost(root + "/transactions", (HttpContext context, RegisterTransactionRequest request) =>
+            app.MapPost(root + "/transactions", (RegisterTransactionRequest request) =>
             {
                 if (string.IsNullOrWhiteSpace(request.Email) || string.IsNullOrEmpty(request.ReturnUrl))
                 {
@@ -117,7 +116,6 @@ namespace Backend
                 {
                     return Results.NotFound();
                 }
-                var user = store.UserOf(context);
                 lock (store)
                 {
                     if (connector.Status == "Charging")
@@ -133,7 +131,6 @@ namespace Backend
                     store.EvTransactions.Add(new EvTransaction
                     {
                         TransactionId = transactionId,
-                        UserId = user?.Id,
                         Iata = request.Iata,
                         ParkingLot = lot.Name,
                         ChargingPointId = request.ChargingPointId,
@@ -175,13 +172,19 @@ namespace Backend
 
             app.MapGet(root + "/transactions", (HttpContext context, string ids) =>
             {
-                var user = store.UserOf(context);
+                // A guest asks by ids; without ids the sessions are the logged-in user's, those
+                // registered with the user's e-mail.
+                var user = ids == null ? store.UserOf(context) : null;
+                if (ids == null && user == null)
+                {
+                    return Results.Unauthorized();
+                }
                 var wanted = (ids ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries);
                 lock (store)
                 {
-                    // Only started sessions are listed: the logged-in user's, or a guest's by their ids.
+                    // Only started sessions are listed.
                     return Results.Json(store.EvTransactions
-                        .Where(t => t.StartDate != null && (user != null ? t.UserId == user.Id : wanted.Contains(t.TransactionId)))
+                        .Where(t => t.StartDate != null && (user != null ? string.Equals(t.Email, user.Email, StringComparison.OrdinalIgnoreCase) : wanted.Contains(t.TransactionId)))
                         .OrderByDescending(t => t.StartDate).Select(Shown).ToList(), Store.Json);
                 }
             });

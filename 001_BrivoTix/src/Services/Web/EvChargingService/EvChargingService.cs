@@ -7,22 +7,16 @@ namespace BrivoTix.Services.Web.EvChargingService
 {
     /// <summary>
     /// Client of the EV charging API. A charging is registered first, paid on the payment
-    /// terminal, and started only after the payment went through. Sessions of a logged-in user are
-    /// tied to the user; a guest's are found again by their ids.
+    /// terminal, and started only after the payment went through. A logged-in user's sessions are
+    /// the ones registered with the user's e-mail; a guest's are found again by their ids.
     /// </summary>
     public class EvChargingService : BaseRestService, IEvChargingService
     {
         #region Private Fields
 
         private const string baseUrl = "https://ev-charging.example/api/";
-        private readonly IProfileCore _profileCore;
 
         #endregion Private Fields
-
-        public EvChargingService(IProfileCore profileCore)
-        {
-            _profileCore = profileCore;
-        }
 
         #region Public Methods
 
@@ -76,7 +70,7 @@ namespace BrivoTix.Services.Web.EvChargingService
                     ReturnUrl = returnUrl,
                     ParkingLot = parkingLot
                 };
-                return await PostJsonAsync<TransactionRegistration>($"{baseUrl}transactions", registration, _profileCore.IsUserLoggedIn());
+                return await PostJsonAsync<TransactionRegistration>($"{baseUrl}transactions", registration, false);
             }
             catch (Exception)
             {
@@ -105,11 +99,16 @@ namespace BrivoTix.Services.Web.EvChargingService
 
         public async Task<List<Transaction>> GetTransactions(IEnumerable<string> transactionIds)
         {
+            // A guest with no stored sessions has none to ask for.
+            if (transactionIds?.Any() == false)
+            {
+                return new List<Transaction>();
+            }
             try
             {
-                var loggedIn = _profileCore.IsUserLoggedIn();
-                var ids = loggedIn ? string.Empty : string.Join(",", transactionIds ?? Enumerable.Empty<string>());
-                return await GetJsonAsync<List<Transaction>>($"{baseUrl}transactions?ids={Uri.EscapeDataString(ids)}", null, loggedIn);
+                return transactionIds == null
+                    ? await GetJsonAsync<List<Transaction>>($"{baseUrl}transactions", null, true)
+                    : await GetJsonAsync<List<Transaction>>($"{baseUrl}transactions?ids={Uri.EscapeDataString(string.Join(",", transactionIds))}", null, false);
             }
             catch (Exception)
             {

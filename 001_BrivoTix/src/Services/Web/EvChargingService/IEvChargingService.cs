@@ -16,7 +16,7 @@ namespace BrivoTix.Services.Web.EvChargingService
         Task<bool> StartTransaction(string transactionId);
         Task<bool> AirportHasChargers(string iata);
         /// <summary>
-        /// The logged-in user's sessions, or for a guest the sessions with the given ids.
+        /// A guest's sessions by their ids; without ids, the logged-in user's sessions.
         /// </summary>
         Task<List<Transaction>> GetTransactions(IEnumerable<string> transactionIds);
     }
