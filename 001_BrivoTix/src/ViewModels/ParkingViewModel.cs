@@ -18,6 +18,7 @@ namespace BrivoTix.ViewModels
 
 		public bool ShowMore => Extras?.Any() == true;
 		public bool IsPromotionCodeApplied => Parking.IsPromotionCodeApplied;
+		public bool ShowOriginalPrice => Parking.IsPromotionCodeApplied;
 		/// <summary>
 		/// The details row takes 30 only when there are extras. The show-more row takes 60 with
 		/// extras and 30 without.
