@@ -323,17 +323,25 @@ namespace Backend
         private static List<End> Ends(TransitData data, string block)
         {
             var name = Arg(block, @"name\s*:\s*""([^""]*)""");
-            var stop = data.Stops.FirstOrDefault(s => s.Id == Arg(block, @"place\s*:\s*""([^""]+)"""));
-            if (stop != null)
+            var place = data.Stops.FirstOrDefault(s => s.Id == Arg(block, @"place\s*:\s*""([^""]+)"""));
+            double latitude, longitude;
+            if (place != null)
             {
-                return new List<End> { new End(stop.Name, stop.Latitude, stop.Longitude, stop, 0) };
+                // A place on a line is a stop; any other place (an airport terminal) is walked to
+                // from the stops near it.
+                if (data.Lines.Any(l => l.Stops.Contains(place.Id)))
+                {
+                    return new List<End> { new End(place.Name, place.Latitude, place.Longitude, place, 0) };
+                }
+                (name, latitude, longitude) = (place.Name, place.Latitude, place.Longitude);
             }
-            if (!double.TryParse(Arg(block, @"latitude\s*:\s*(-?[\d.]+)"), NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
-                || !double.TryParse(Arg(block, @"longitude\s*:\s*(-?[\d.]+)"), NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude))
+            else if (!double.TryParse(Arg(block, @"latitude\s*:\s*(-?[\d.]+)"), NumberStyles.Float, CultureInfo.InvariantCulture, out latitude)
+                || !double.TryParse(Arg(block, @"longitude\s*:\s*(-?[\d.]+)"), NumberStyles.Float, CultureInfo.InvariantCulture, out longitude))
             {
                 return new List<End>();
             }
-            return data.Stops.Select(s => new End(string.IsNullOrEmpty(name) ? $"{latitude:0.0000}, {longitude:0.0000}" : name, latitude, longitude, s, Metres(latitude, longitude, s.Latitude, s.Longitude)))
+            return data.Stops.Where(s => data.Lines.Any(l => l.Stops.Contains(s.Id)))
+                .Select(s => new End(string.IsNullOrEmpty(name) ? $"{latitude:0.0000}, {longitude:0.0000}" : name, latitude, longitude, s, Metres(latitude, longitude, s.Latitude, s.Longitude)))
                 .Where(e => e.WalkMetres <= MaxWalkMetres).OrderBy(e => e.WalkMetres).Take(3)
                 .Select(e => e.WalkMetres < 50 ? e with { Name = e.Stop.Name, WalkMetres = 0 } : e).ToList();
         }
