@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Prism.Mvvm;
 using Prism.Navigation;
 using Xamarin.Forms;
@@ -55,9 +56,10 @@ namespace Prism.Ioc
         public IContainerRegistry RegisterSingleton<TFrom, TTo>() where TTo : TFrom
         {
             object instance = null;
+            var gate = new object();
             Register(typeof(TFrom), _ =>
             {
-                lock (factories)
+                lock (gate)
                     return instance ??= Create(typeof(TTo), null);
             });
             return this;
@@ -84,9 +86,9 @@ namespace Prism.Ioc
                 .OrderByDescending(c => c.GetParameters().Length)
                 .FirstOrDefault()
                 ?? throw new InvalidOperationException($"{type.FullName} is not registered and has no resolvable constructor");
-            return constructor.Invoke(constructor.GetParameters()
+            return constructor.Invoke(BindingFlags.DoNotWrapExceptions, null, constructor.GetParameters()
                 .Select(p => CanResolve(p.ParameterType) ? Resolve(p.ParameterType, navigation) : p.DefaultValue)
-                .ToArray());
+                .ToArray(), null);
         }
 
         internal IContainerRegistry RegisterPage(Type view, Type viewModel, string name)
