@@ -12,6 +12,15 @@ namespace BrivoTix.Tests
             return started;
         });
 
+        public static Backend.Store Store
+        {
+            get
+            {
+                _ = address.Value;
+                return Backend.Program.Store;
+            }
+        }
+
         public static string Address => address.Value;
     }
 }
