@@ -1,7 +1,8 @@
 // Stand-in for the airport's profile API (profile.example), consents API (consents.example), card API
 // (creditcards.example) and web-shop order history (profil.example). Every route answers for the user
-// whose bearer token the call carries (401 without one). SMS codes are "sent" by writing them to the
-// console and keeping them in Store.SentSms.
+// whose bearer token the call carries (401 without one). SMS codes and e-mails are "sent" by writing
+// them to the console and keeping them in Store.SentSms and Store.SentEmails. The password change
+// stands in for the identity server's.
 using System.Security.Cryptography;
 
 namespace Backend
@@ -18,6 +19,12 @@ namespace Backend
         public Dictionary<string, Dictionary<string, (bool HasConsented, int Version)>> ConsentAnswers { get; } = new Dictionary<string, Dictionary<string, (bool, int)>>();
 
         public Dictionary<string, List<Dictionary<string, object>>> Cards { get; } = Seed<Dictionary<string, List<Dictionary<string, object>>>>("cards");
+
+        /// <summary>User id to password, as the identity server keeps them.</summary>
+        public Dictionary<string, string> Passwords { get; } = Seed<Dictionary<string, string>>("passwords");
+
+        /// <summary>Address and text of every e-mail the profile API sent.</summary>
+        public List<(string Email, string Text)> SentEmails { get; } = new List<(string, string)>();
     }
 
     public static class Profile
@@ -72,6 +79,72 @@ namespace Backend
                 }
                 store.PendingPhoneNumbers.Remove(user.Id);
                 user.PhoneNumber = user.NotificationPhoneNumber = pending.PhoneNumber;
+                return Results.Ok();
+            }));
+
+            app.MapPut(profile, (HttpContext context, User body) => WithUser(store, context, user =>
+            {
+                user.FirstName = body.FirstName;
+                user.LastName = body.LastName;
+                user.PostalCode = body.PostalCode;
+                return Results.Ok();
+            }));
+
+            app.MapDelete(profile, (HttpContext context) => WithUser(store, context, user =>
+            {
+                store.Users.Remove(user);
+                store.Cards.Remove(user.Id);
+                store.ConsentAnswers.Remove(user.Id);
+                foreach (var token in store.AccessTokens.Where(t => t.Value == user.Id).Select(t => t.Key).ToList())
+                {
+                    store.AccessTokens.Remove(token);
+                }
+                return Results.Ok();
+            }));
+
+            // An address another user has is refused with 403; otherwise it is saved, and it stays
+            // unconfirmed (differs from Email) until the user follows the link sent to it.
+            app.MapPut(profile + "/email", (HttpContext context, User body) => WithUser(store, context, user =>
+            {
+                if (string.IsNullOrEmpty(body.NotificationEmail))
+                {
+                    return Results.BadRequest();
+                }
+                if (store.Users.Any(u => u != user && (u.Email == body.NotificationEmail || u.NotificationEmail == body.NotificationEmail)))
+                {
+                    return Results.StatusCode(StatusCodes.Status403Forbidden);
+                }
+                user.NotificationEmail = body.NotificationEmail;
+                if (user.NotificationEmail != user.Email)
+                {
+                    SendConfirmation(store, user);
+                }
+                return Results.Ok();
+            }));
+
+            app.MapPost(profile + "/email/verification", (HttpContext context) => WithUser(store, context, user =>
+            {
+                if (user.NotificationEmail == user.Email)
+                {
+                    return Results.BadRequest();
+                }
+                SendConfirmation(store, user);
+                return Results.Ok();
+            }));
+
+            // A wrong current password is refused with 403, a new one shorter than eight
+            // characters with 400.
+            app.MapPut(profile + "/password", (HttpContext context, PasswordChange body) => WithUser(store, context, user =>
+            {
+                if (store.Passwords.GetValueOrDefault(user.Id) != body.CurrentPassword)
+                {
+                    return Results.StatusCode(StatusCodes.Status403Forbidden);
+                }
+                if (body.NewPassword == null || body.NewPassword.Length < 8)
+                {
+                    return Results.BadRequest();
+                }
+                store.Passwords[user.Id] = body.NewPassword;
                 return Results.Ok();
             }));
 
@@ -133,6 +206,13 @@ namespace Backend
             }
         }
 
+        private static void SendConfirmation(Store store, User user)
+        {
+            var text = $"Confirm your e-mail address: https://profile.example/confirm?token={Store.NewToken()}";
+            store.SentEmails.Add((user.NotificationEmail, text));
+            Console.WriteLine($"[Backend] E-mail to {user.NotificationEmail}: {text}");
+        }
+
         private static Dictionary<string, (bool HasConsented, int Version)> Answers(Store store, string userId)
         {
             lock (store)
@@ -157,6 +237,7 @@ namespace Backend
         };
 
         private class SmsCode { public string Code { get; set; } }
+        private class PasswordChange { public string CurrentPassword { get; set; } public string NewPassword { get; set; } }
         private class ConsentAnswer { public bool HasConsented { get; set; } }
         private class CardRegistration { public string ReturnUrl { get; set; } }
 

@@ -7,6 +7,7 @@ namespace BrivoTix.Constants
     {
         public const string AissitantPageDTO = nameof(AissitantPageDTO);
         public const string ChangedCreditCardDTO = nameof(ChangedCreditCardDTO);
+        public const string ConsentsGrouped = nameof(ConsentsGrouped);
         public const string CreditCardPageDTO = nameof(CreditCardPageDTO);
         public const string EditParkingInfoDto = nameof(EditParkingInfoDto);
         public const string EvChargingConfirmationDTO = nameof(EvChargingConfirmationDTO);

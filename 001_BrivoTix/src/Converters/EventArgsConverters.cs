@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using BrivoTix.Events;
 using Xamarin.Forms;
 
 namespace BrivoTix.Converters
@@ -71,5 +72,11 @@ namespace BrivoTix.Converters
                     return args.VisualElement;
             }
         }
+    }
+
+    /// <summary>The consent whose switch or link was tapped.</summary>
+    public class ConsentEventArgsToSelectedItemConverter : EventArgsConverter<ConsentEventArgs>
+    {
+        protected override object Convert(ConsentEventArgs args) => args.Consent;
     }
 }

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using BrivoTix.Constants;
 using BrivoTix.Helpers;
 using BrivoTix.Resources;
-using Prism.Common;
 using Prism.Navigation;
 using Prism.Services;
 using Xamarin.Forms;

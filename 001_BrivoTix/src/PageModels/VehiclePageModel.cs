@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using BrivoTix.Constants;
-using BrivoTix.Profile;
 using BrivoTix.Resources;
 using BrivoTix.Services.Models;
 using BrivoTix.ViewModels;

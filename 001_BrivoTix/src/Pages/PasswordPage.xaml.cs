@@ -1,7 +1,6 @@
 using BrivoTix.Constants;
 using BrivoTix.PageModels;
 
-using FFImageLoading.Forms;
 
 
 using Xamarin.Essentials;

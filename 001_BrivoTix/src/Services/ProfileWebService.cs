@@ -50,5 +50,44 @@ namespace BrivoTix.Services
                 return false;
             }
         }
+
+        public Task UpdateProfile(UserProfile profile)
+        {
+            return PutJsonAsync<object>(baseUrl, new { profile.FirstName, profile.LastName, profile.PostalCode }, true);
+        }
+
+        public async Task UpdateNotificationEmail(string email)
+        {
+            try
+            {
+                await PutJsonAsync<object>($"{baseUrl}/email", new { NotificationEmail = email }, true);
+            }
+            catch (HttpRequestException ex) when (ex.StatusCode == HttpStatusCode.Forbidden)
+            {
+                throw new UnauthorizedException($"The e-mail {email} is in use", ex);
+            }
+        }
+
+        public Task ResendEmailConfirmation()
+        {
+            return PostJsonAsync<object>($"{baseUrl}/email/verification", new { }, true);
+        }
+
+        public async Task ChangePassword(string currentPassword, string newPassword)
+        {
+            try
+            {
+                await PutJsonAsync<object>($"{baseUrl}/password", new { CurrentPassword = currentPassword, NewPassword = newPassword }, true);
+            }
+            catch (HttpRequestException ex) when (ex.StatusCode == HttpStatusCode.Forbidden)
+            {
+                throw new UnauthorizedException("The current password is wrong", ex);
+            }
+        }
+
+        public Task DeleteProfile()
+        {
+            return DeleteAsync(baseUrl, true);
+        }
     }
 }
