@@ -10,7 +10,6 @@ using BrivoTix.Services;
 using BrivoTix.Services.AirportService;
 using BrivoTix.Services.BagTagService;
 using BrivoTix.Services.PushService;
-using FlightsApi.Shared.Business.Airport.Models;
 using FlightsApi.Shared.Business.Flights.Models;
 using Prism.Navigation;
 using Prism.Services;

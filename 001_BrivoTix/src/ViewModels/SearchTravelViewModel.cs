@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using Xamarin.Essentials;
 using FlightsApi.Shared.Business.Flights.Models;
-using FlightsApi.Shared.Business.GeoLocation.Services;
 using BrivoTix.Resources;
 using BrivoTix.Helpers;
-using BrivoTix.EffectLine;
 
 namespace BrivoTix.ViewModels
 {
