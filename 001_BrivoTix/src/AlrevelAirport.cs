@@ -18,6 +18,9 @@ namespace BrivoTix
         public double Latitude { get; set; }
         public double Longitude { get; set; }
         public string Image { get; set; }
+
+        /// <summary>The search result as a screen reader reads it.</summary>
+        public string AccessibilitySearchList => $"{Name}, {Iata}";
         public string OnlineStoreUrl { get; set; }
         public string StorePreOrderUrl { get; set; }
     }

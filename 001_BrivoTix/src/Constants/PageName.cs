@@ -7,6 +7,8 @@ namespace BrivoTix.Constants
     {
         public const string AirportsPage = nameof(AirportsPage);
         public const string AssistantPage = nameof(AssistantPage);
+        public const string AssistantSmsReturnPage = nameof(AssistantSmsReturnPage);
+        public const string ChargingStatusPage = nameof(ChargingStatusPage);
         public const string CreditCardPage = nameof(CreditCardPage);
         public const string EvChargingConfirmationPage = nameof(EvChargingConfirmationPage);
         public const string EvChargingIntroPage = nameof(EvChargingIntroPage);
@@ -22,6 +24,7 @@ namespace BrivoTix.Constants
         public const string NetsPage = nameof(NetsPage);
         public const string OnAirportPage = nameof(OnAirportPage);
         public const string ParkingResumeReceiptPage = nameof(ParkingResumeReceiptPage);
+        public const string ScannerPage = nameof(ScannerPage);
         public const string SearchTravelPage = nameof(SearchTravelPage);
         public const string StartChargingPage = nameof(StartChargingPage);
         public const string StatusMessagesPage = nameof(StatusMessagesPage);

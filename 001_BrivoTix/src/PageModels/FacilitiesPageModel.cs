@@ -11,7 +11,6 @@ using BrivoTix.Helpers.Comparers;
 using BrivoTix.Models;
 using BrivoTix.Resources;
 using BrivoTix.Services;
-using BrivoTix.Services.Interfaces;
 using BrivoTix.ViewModels;
 using Prism.Commands;
 using Prism.Navigation;

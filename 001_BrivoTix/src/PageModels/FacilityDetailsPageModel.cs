@@ -5,7 +5,6 @@ using System.Windows.Input;
 using BrivoTix.Constants;
 using BrivoTix.Extensions;
 using BrivoTix.Services;
-using BrivoTix.Services.Interfaces;
 using BrivoTix.ViewModels;
 using Prism.Navigation;
 using Xamarin.Forms;

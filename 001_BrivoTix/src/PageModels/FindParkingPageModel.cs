@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BrivoTix.Configuration;
 using BrivoTix.Constants;
 using BrivoTix.Resources;
 using BrivoTix.Services;
-using BrivoTix.Services.AlrevelEC;
 using BrivoTix.Services.Models;
 using BrivoTix.ViewModels;
 using MvvmHelpers;
-using Prism.Common;
 using Prism.Navigation;
 using Xamarin.Forms;
 

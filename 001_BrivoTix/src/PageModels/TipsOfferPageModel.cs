@@ -8,7 +8,6 @@ using BrivoTix.Constants;
 using BrivoTix.Resources;
 using BrivoTix.ViewModels;
 using Prism.Commands;
-using Prism.Common;
 using Prism.Navigation;
 using Xamarin.CommunityToolkit.ObjectModel;
 

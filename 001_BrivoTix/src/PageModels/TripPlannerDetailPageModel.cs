@@ -3,7 +3,6 @@ using System.Windows.Input;
 using BrivoTix.ViewModels;
 using BrivoTix.Constants;
 using Prism.Commands;
-using Prism.Common;
 using Prism.Navigation;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;

@@ -9,7 +9,6 @@ using BrivoTix.Contracts;
 using BrivoTix.Extensions;
 using BrivoTix.Helpers;
 using BrivoTix.Services.CydeRa;
-using BrivoTix.ThemeResources;
 using BrivoTix.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;

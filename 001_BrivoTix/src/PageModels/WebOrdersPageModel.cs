@@ -1,7 +1,6 @@
 using BrivoTix.Services.WebOrder;
 using BrivoTix.Constants;
 using BrivoTix.Services.Models;
-using Prism.Common;
 using Prism.Navigation;
 using System;
 using System.Threading.Tasks;
