@@ -1,5 +1,3 @@
-using Alrevel;
-using BrivoTix.Utils;
 using Xamarin.Forms;
 using BrivoTix.PageModels;
 using Xamarin.Essentials;
