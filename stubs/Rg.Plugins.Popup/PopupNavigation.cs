@@ -1,5 +1,6 @@
-// Stand-in for Rg.Plugins.Popup's PopupNavigation together with its platform part: keeps the
-// stack of shown popups over the application's pages and sends their Appearing/Disappearing.
+// Stand-in for Rg.Plugins.Popup's PopupNavigation: keeps the stack of popups shown over the
+// application's pages. The host shows PopupStack on top of the screen (and sends Appearing and
+// Disappearing), as Rg's platform part does on a phone.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
@@ -17,9 +18,7 @@ namespace Rg.Plugins.Popup.Services
         public static Task PushAsync(PopupPage page, bool animate = true)
         {
             page.Parent = Application.Current;
-            page.IsPlatformEnabled = true;
             stack.Add(page);
-            ((IPageController)page).SendAppearing();
             return Task.CompletedTask;
         }
 
@@ -27,7 +26,6 @@ namespace Rg.Plugins.Popup.Services
         {
             if (stack.Remove(page))
             {
-                ((IPageController)page).SendDisappearing();
                 page.Parent = null;
             }
 

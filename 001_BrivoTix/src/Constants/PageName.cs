@@ -10,6 +10,7 @@ namespace BrivoTix.Constants
         public const string AddCreditCardPage = nameof(AddCreditCardPage);
         public const string AirportsPage = nameof(AirportsPage);
         public const string AssistantPage = nameof(AssistantPage);
+        public const string AssistantSmsReturnPage = nameof(AssistantSmsReturnPage);
         public const string ChargingStatusPage = nameof(ChargingStatusPage);
         public const string ConsentGroupPage = nameof(ConsentGroupPage);
         public const string CreditCardPage = nameof(CreditCardPage);
@@ -32,6 +33,7 @@ namespace BrivoTix.Constants
         public const string ParkingResumeReceiptPage = nameof(ParkingResumeReceiptPage);
         public const string PasswordPage = nameof(PasswordPage);
         public const string PhonePage = nameof(PhonePage);
+        public const string ScannerPage = nameof(ScannerPage);
         public const string SearchTravelPage = nameof(SearchTravelPage);
         public const string StartChargingPage = nameof(StartChargingPage);
         public const string StatusMessagesPage = nameof(StatusMessagesPage);
