@@ -20,7 +20,7 @@ namespace BrivoTix.PageModels
         string source;
         string addCardStatus;
         bool webViewVisible;
-        bool showBackButton = true;
+        bool showBackButton;
 
         public AddCreditCardPageModel(INavigationService navigationService, ICreditCardService creditCardService) : base(navigationService)
         {
@@ -62,8 +62,7 @@ namespace BrivoTix.PageModels
         }
 
         /// <summary>
-        /// While the provider's page is open the user leaves it through the provider, so the
-        /// registration is always answered.
+        /// Hidden until the provider's page starts loading (or the address could not be had).
         /// </summary>
         public bool ShowBackButton
         {
@@ -111,7 +110,6 @@ namespace BrivoTix.PageModels
             }
 
             ErrorMessage = string.Empty;
-            ShowBackButton = false;
             WebViewVisible = true;
             Source = url;
         }
@@ -123,7 +121,7 @@ namespace BrivoTix.PageModels
                 return;
             }
 
-            IsBusy = true;
+            IsBusy = ShowBackButton = true;
             if (!arg.Url.StartsWith(ReturnUrl))
             {
                 return;
@@ -141,7 +139,6 @@ namespace BrivoTix.PageModels
             }
 
             ErrorMessage = Strings.Error_General;
-            ShowBackButton = true;
             IsBusy = false;
         }
     }
