@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BrivoTix.Pages
 {
-	[XamlFilePath("Pages/OnAirport/EvCharging/EvChargingPage.xaml")]
 	public partial class EvChargingPage : BaseContentPage
 	{
 		public EvChargingPage()
