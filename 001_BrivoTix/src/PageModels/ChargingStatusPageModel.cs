@@ -62,7 +62,7 @@ namespace BrivoTix.PageModels
 
         public ICommand LoadChargingStatusCommand => new AsyncCommand(LoadChargingStatus);
 
-        public async Task LoadChargingStatus()
+        private async Task LoadChargingStatus()
         {
             var ids = _profileCore.IsUserLoggedIn() ? null : Settings.EvChargingTransactions.ToList();
             var transactions = await _evChargingService.GetTransactions(ids);

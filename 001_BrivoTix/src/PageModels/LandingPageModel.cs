@@ -126,7 +126,7 @@ namespace BrivoTix.PageModels
         /// The picked airport, else the one closest to the phone, else Oslo; then its weather,
         /// messages and tiles.
         /// </summary>
-        public async Task LoadAirport()
+        private async Task LoadAirport()
         {
             var airport = Settings.UserSelectedAirport;
             if (airport == null)

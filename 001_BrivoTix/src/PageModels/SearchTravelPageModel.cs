@@ -35,6 +35,7 @@ namespace BrivoTix.PageModels
         private string _warningText;
         private string _selectedAirportName;
         private bool _isFollowing;
+        private DateTime? _searchedDate;
 
         public SearchTravelPageModel(
             IAlrevelAirportsService alrevelAirportsService,
@@ -96,7 +97,7 @@ namespace BrivoTix.PageModels
             }
         }
 
-        public TravelContext Context => IsContextDeparture ? TravelContext.Departures : TravelContext.Arrivals;
+        private TravelContext Context => IsContextDeparture ? TravelContext.Departures : TravelContext.Arrivals;
 
         public DateTime SelectedDate
         {
@@ -228,9 +229,13 @@ namespace BrivoTix.PageModels
             await Search();
         }
 
+        /// <summary>
+        /// The picker has already written the date into SelectedDate; a search runs when it
+        /// differs from the date last searched.
+        /// </summary>
         private async Task NewDateTime(object date)
         {
-            if (!(date is DateTime newDate) || newDate.Date == SelectedDate.Date && FlightsResult?.Any() == true) return;
+            if (!(date is DateTime newDate) || newDate.Date == _searchedDate) return;
             SelectedDate = newDate.Date;
             await Search();
         }
@@ -239,9 +244,11 @@ namespace BrivoTix.PageModels
         /// Fetches the flights of the airport, date and direction shown, then applies the filter.
         /// On today's list the first flight that has not yet left (or landed) is scrolled to.
         /// </summary>
-        public async Task Search()
+        private async Task Search()
         {
             if (_airport == null) return;
+
+            _searchedDate = SelectedDate.Date;
 
             IsBusy = true;
             ErrorHeader = null;

@@ -49,7 +49,7 @@ namespace BrivoTix.PageModels
 
         public string EstimatedWaitAccessibility => EstimatedWait.IsPresent() ? $"{EstimatedWait}, {LastUpdatedStr}" : LastUpdatedStr;
 
-        public async Task LoadEstimatedWait()
+        private async Task LoadEstimatedWait()
         {
             if (!AirportHelper.AirportHasSecurityQeueDataAndWebcam(Iata))
             {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace BrivoTix.ViewModels
@@ -30,6 +31,6 @@ namespace BrivoTix.ViewModels
         /// <summary>
         /// The card's texts read as one by a screen reader.
         /// </summary>
-        public string VoiceOverCard => string.Join(", ", new[] { Title, Location, Description, UrlLabel }).Replace(", , ", ", ").Trim(' ', ',');
+        public string VoiceOverCard => string.Join(", ", new[] { Title, Location, Description, UrlLabel }.Where(s => s.IsPresent()));
     }
 }
