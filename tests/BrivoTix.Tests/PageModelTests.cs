@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using BrivoTix.Constants;
@@ -71,6 +70,34 @@ namespace BrivoTix.Tests
             Assert.False(assistant.MissingSMSPermission);
         }
 
+        [Fact]
+        public async Task Chosen_parking_extras_add_to_the_total_need_accepted_terms_and_go_on_alone()
+        {
+            _ = TestBackend.Address;
+            var parking = (await new ParkingService().FindParking("OSL", DateTime.Today.AddDays(2), DateTime.Today.AddDays(4), null, null))
+                .First(p => p.Extras?.Any() == true);
+            var navigation = new Navigation();
+            var extras = new ExtrasParkingPageModel(null, navigation);
+            extras.Initialize(new NavigationParameters
+            {
+                { NavParamKey.ExtrasParkingDTO, new ExtrasParkingPageModel.ExtrasParkingPageDTO { Iata = "OSL", Parking = parking } }
+            });
+            var chosen = extras.Offers.Last();
+
+            extras.ExtraSelectedCommand.Execute(chosen);
+            Assert.Contains($"kr {parking.Price + chosen.Price},-", extras.TotalSumStr);
+            await ((AsyncCommand)extras.GotoStartParkingCommand).ExecuteAsync();
+            Assert.True(extras.MissingTerms);
+            Assert.Empty(navigation.Pages);
+
+            extras.UserHasConsentedCommand.Execute(null);
+            await ((AsyncCommand)extras.GotoStartParkingCommand).ExecuteAsync();
+            Assert.Equal(PageName.UserInfoParkingPage, navigation.Pages.Single().Name);
+            var dto = navigation.Pages.Single().Parameters.GetValue<object>(NavParamKey.StartParkingDTO);
+            var goingOn = (List<Services.Models.Extra>)dto.GetType().GetProperty("Extra").GetValue(dto);
+            Assert.Equal(new[] { chosen.Name }, goingOn.SelectMany(e => e.OfferLines).Select(l => l.Name));
+        }
+
         /// <summary>Records the alerts a page model shows; the user declines each.</summary>
         private class Dialogs : IPageDialogService
         {
@@ -87,6 +114,22 @@ namespace BrivoTix.Tests
                 Shown.Add(message);
                 return Task.FromResult(false);
             }
+        }
+
+        /// <summary>Records the pages a page model navigates to.</summary>
+        private class Navigation : INavigationService
+        {
+            public List<(string Name, INavigationParameters Parameters)> Pages { get; } = new List<(string, INavigationParameters)>();
+
+            public Task<INavigationResult> NavigateAsync(string name, INavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true)
+            {
+                Pages.Add((name, parameters));
+                return Task.FromResult<INavigationResult>(null);
+            }
+
+            public Task<INavigationResult> GoBackAsync(INavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true) => Task.FromResult<INavigationResult>(null);
+
+            public Task<INavigationResult> GoBackToRootAsync(INavigationParameters parameters = null) => Task.FromResult<INavigationResult>(null);
         }
     }
 }
