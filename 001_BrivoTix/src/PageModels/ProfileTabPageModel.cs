@@ -36,6 +36,8 @@ namespace BrivoTix.PageModels
             _pageDialogService = pageDialogService;
 
             _profileCore.OnLoggedOut += (sender, e) => Refresh();
+            // A finished payment marks its row while another tab is showing.
+            MessagingCenter.Subscribe<NetsPageModel>(this, MessageKey.ProfileTabChangeIcon, sender => RefreshNotifications());
             Refresh();
         }
 
