@@ -202,15 +202,5 @@ namespace BrivoTix.Pages
             // must rely only on the key.
             return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
         }
-
-        private void OnItemTapped(object sender, SelectedItemChangedEventArgs e)
-        {
-            // A cleared selection casts to null here, and only items in the model's tile list mark
-            // navigation as a tap.
-            if (flightPageModel.FlightTileList.Contains((FlightTileModel)e.SelectedItem))
-            {
-                NavigationSourceType.UpdateIsTapNavigation(true);
-            }
-        }
     }
 }

@@ -1,5 +1,3 @@
-using BrivoTix.Core.Utilities;
-using BrivoTix.Pages.Trips;
 using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -8,11 +6,6 @@ namespace BrivoTix.Pages
 {
     public partial class FlightPage : BaseContentPage
     {
-        public FlightPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Hardware back is routed through the app's own navigation.
         /// </summary>

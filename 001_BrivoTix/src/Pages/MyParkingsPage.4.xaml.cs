@@ -10,7 +10,7 @@ namespace BrivoTix.Pages
 {
     public partial class MyParkingsPage : BaseContentPage
     {
-        private sealed partial class hs
+        private sealed partial class BookingItemTemplate
         {
             /// <summary>
             /// Builds one booking card: a container grid holding an Expander whose header is built

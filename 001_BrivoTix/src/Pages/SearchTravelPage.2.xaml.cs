@@ -5,7 +5,7 @@ using BrivoTix.Constants;
 using BrivoTix.PageModels;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Essentials;
-using BrivoTix.TranslateExtension;
+using AppResources = BrivoTix.Resources.Strings;
 using BrivoTix.ViewModels;
 using BrivoTix.Controls;
 using BrivoTix.Behaviors;
@@ -21,11 +21,6 @@ namespace BrivoTix.Pages
         private ExtCollectionView resultList;
         private BoxView spinnerBox;
         private ActivityIndicator spinner;
-
-        public SearchTravelPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Converters go into Resources first because later bindings look them up by key; moving
@@ -331,38 +326,5 @@ namespace BrivoTix.Pages
 
             Content = mainGrid;
         }
-
-        async void ToolbarItem_Clicked(System.Object sender, System.EventArgs e)
-            => AnalyticsService.Instance.TrackEvent(Utils.AppCenterConstants.ScannerQrCode);
-
-        async void ConfirmationButton_Clicked(System.Object sender, System.EventArgs e)
-            => AnalyticsService.Instance.TrackEvent(Utils.AppCenterConstants.SearchConfirmation);
-
-        private async void CalendarTapGestureRecognizerTapped(object sender, EventArgs e)
-            => AnalyticsService.Instance.TrackEvent(Utils.AppCenterConstants.OpenCalendar);
-
-        private void OnCalendarTapGestureRecognizerTapped(object sender, EventArgs e)
-        {
-            // The picker stays hidden; focusing it opens the platform date dialog, and the chosen
-            // date reaches NewDateTimeCommand only when the picker loses focus.
-            datePicker.Focus();
-        }
-
-        void ResultList_Scrolled(object sender, Xamarin.Forms.ItemsViewScrolledEventArgs e)
-        {
-            // Scrolled fires repeatedly during one gesture, so this event is logged many times per
-            // scroll.
-            AnalyticsService.Instance.TrackEvent(Utils.AppCenterConstants.SearchResultScroll);
-        }
-
-        /// <summary>
-        /// Only logs; the follow prompt comes from the SelectionChanged behavior bound to
-        /// PromptFollowFlightCommand.
-        /// </summary>
-        void CollectionView_SelectionChanged(System.Object sender, SelectionChangedEventArgs e)
-            => AnalyticsService.Instance.TrackEvent(Utils.AppCenterConstants.SearchSelectResult);
-
-        async void LoginButton_Clicked(System.Object sender, System.EventArgs e)
-            => AnalyticsService.Instance.TrackEvent(Utils.AppCenterConstants.SearchLogInToUnfold);
     }
 }

@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel;
 using BrivoTix.Controls;
 using BrivoTix.Converters;
-using BrivoTix.CustomRenderer;
-using BrivoTix.DTOs.GraphQL;
 using BrivoTix.PageModels;
-using BrivoTix.Resources.Translations;
 using BrivoTix.Services;
 using BrivoTix.ViewModels;
 using Xamarin.CommunityToolkit.UI.Views;
@@ -169,20 +166,11 @@ namespace BrivoTix.Pages
             searchList.SetBinding(Xamarin.Forms.Grid.RowSpanProperty, new Binding("SearchListRowSpan"));
             searchList.SetValue(Xamarin.Forms.ListView.HasUnevenRowsProperty, true);
             searchList.SetBinding(Xamarin.Forms.ItemsView<Xamarin.Forms.Cell>.ItemsSourceProperty, new Binding("SearchedStations"));
-            searchList.ItemSelected += Handle_ListItemSelected;
+            searchList.ItemTapped += Handle_ListItemSelected;
             searchList.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("ShowSearchedStations"));
             searchList.SetValue(Xamarin.Forms.VisualElement.BackgroundColorProperty, AlrevelColors.alrevel_lysereGra);
             searchList.SetValue(Xamarin.Forms.ListView.SeparatorColorProperty, AlrevelColors.alrevel_lyseGra);
-            searchList.ItemTemplate = new DataTemplate(() =>
-            {
-                var cell = new TextCell();
-                cell.SetBinding(TextCell.TextProperty, new Binding("Name"));
-                cell.SetBinding(TextCell.DetailProperty, new Binding("IATACode"));
-                cell.TextColor = Color.Black;
-                cell.DetailColor = Color.Black;
-                cell.SetValue(Xamarin.Forms.AutomationProperties.IsInAccessibleTreeProperty,true);
-                return cell;
-            });
+            searchList.ItemTemplate = LoadDataTemplate();
             var searchListBehavior = new BrivoTix.Behaviors.EventToCommandBehavior() {
                 EventName = "ItemTapped",
                 Converter = (IValueConverter)this.Resources["ItemTappedConverter"]
@@ -217,20 +205,14 @@ namespace BrivoTix.Pages
             tripsList.SetValue(Xamarin.Forms.Grid.RowSpanProperty, 3);
             tripsList.SetBinding(Xamarin.Forms.ItemsView<Xamarin.Forms.Cell>.ItemsSourceProperty, 
                 new Binding("Trips"));
-            tripsList.ItemSelected += Handle_ListItemSelected;
+            tripsList.ItemTapped += Handle_ListItemSelected;
             tripsList.SetValue(Xamarin.Forms.ListView.HasUnevenRowsProperty, true);
             tripsList.SetValue(Xamarin.Forms.View.MarginProperty, new Thickness(-12, 0));
             tripsList.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("ShowTrips"));
             tripsList.SetValue(Xamarin.Forms.VisualElement.BackgroundColorProperty, Xamarin.Forms.Color.White);
             tripsList.SetValue(Xamarin.Forms.ListView.SeparatorColorProperty, AlrevelColors.alrevel_lyseGra);
             tripsList.SetValue(Xamarin.Forms.AutomationProperties.IsInAccessibleTreeProperty, false);
-            tripsList.ItemTemplate = new DataTemplate(() =>
-            {
-	            var cell = new ViewCell();
-	            cell.View = new TripPlannerTripView();
-	            cell.SetBinding(ViewCell.BindingContextProperty, new Binding("."));
-	            return cell;
-            });
+            tripsList.ItemTemplate = new DataTemplate(CreateTripCell);
             var tripsListBehavior = new BrivoTix.Behaviors.EventToCommandBehavior() {
                 EventName = "ItemTapped",
                 Converter = (IValueConverter)this.Resources["ItemTappedConverter"]

@@ -1,10 +1,8 @@
-using Alrevel.Core.Helpers;
 using BrivoTix.Controls;
 using BrivoTix.Helpers;
 using BrivoTix.Models;
 using BrivoTix.Services;
 using BrivoTix.ViewModels;
-using BrivoTix.ViewModels.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -29,7 +27,7 @@ namespace BrivoTix.Pages
 
                         Children =
                         {
-                            new SmallTitleLabel
+                            Bind(new SmallTitleLabel
                             {
                                 // The icons are added in the order StopCategory4, 3, 2, 1. Since
                                 // each takes End placement after the expanding label,
@@ -37,39 +35,39 @@ namespace BrivoTix.Pages
                                 VerticalTextAlignment = TextAlignment.Center,
                                 VerticalOptions = LayoutOptions.Center,
                                 HorizontalOptions = LayoutOptions.StartAndExpand
-                            }.Bind(Label.TextProperty, nameof(StopViewModel.Label)),
+                            }, Label.TextProperty, nameof(StopViewModel.Label)),
 
-                            HideFromAccessibility(new NoAutomationImage()
+                            HideFromAccessibility(Bind(new NoAutomationImage()
                             {
                                 WidthRequest = 25,
                                 HeightRequest = 25,
                                 VerticalOptions = LayoutOptions.Center,
                                 HorizontalOptions = LayoutOptions.End
-                            }.Bind(Image.SourceProperty, nameof(StopViewModel.StopCategory4))),
+                            }, Image.SourceProperty, nameof(StopViewModel.StopCategory4))),
 
-                            HideFromAccessibility(new NoAutomationImage()
+                            HideFromAccessibility(Bind(new NoAutomationImage()
                             {
                                 WidthRequest = 25,
                                 HeightRequest = 25,
                                 VerticalOptions = LayoutOptions.Center,
                                 HorizontalOptions = LayoutOptions.End
-                            }.Bind(Image.SourceProperty, nameof(StopViewModel.StopCategory3))),
+                            }, Image.SourceProperty, nameof(StopViewModel.StopCategory3))),
 
-                            HideFromAccessibility(new NoAutomationImage()
+                            HideFromAccessibility(Bind(new NoAutomationImage()
                             {
                                 WidthRequest = 25,
                                 HeightRequest = 25,
                                 VerticalOptions = LayoutOptions.Center,
                                 HorizontalOptions = LayoutOptions.End
-                            }.Bind(Image.SourceProperty, nameof(StopViewModel.StopCategory2))),
+                            }, Image.SourceProperty, nameof(StopViewModel.StopCategory2))),
 
-                            HideFromAccessibility(new NoAutomationImage()
+                            HideFromAccessibility(Bind(new NoAutomationImage()
                             {
                                 WidthRequest = 25,
                                 HeightRequest = 25,
                                 VerticalOptions = LayoutOptions.Center,
                                 HorizontalOptions = LayoutOptions.End
-                            }.Bind(Image.SourceProperty, nameof(StopViewModel.StopCategory1))),
+                            }, Image.SourceProperty, nameof(StopViewModel.StopCategory1))),
                         },
                     },
                 };
@@ -89,6 +87,15 @@ namespace BrivoTix.Pages
         private static T HideFromAccessibility<T>(T element) where T : BindableObject
         {
             AutomationProperties.SetIsInAccessibleTree(element, false);
+            return element;
+        }
+
+        /// <summary>
+        /// Binds the property to the path and returns the element, for the same inline use.
+        /// </summary>
+        private static T Bind<T>(T element, BindableProperty property, string path) where T : BindableObject
+        {
+            element.SetBinding(property, path);
             return element;
         }
     }

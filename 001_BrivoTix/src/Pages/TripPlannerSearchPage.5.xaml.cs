@@ -1,13 +1,9 @@
 namespace BrivoTix.Pages
 {
-    using BrivoTix.ApiClients.EntureTransportation;
     using BrivoTix.Controls;
     using BrivoTix.Extensions;
-    using BrivoTix.Popups;
-    using BrivoTix.Resources.Strings;
     using BrivoTix.ViewModels;
     using BrivoTix.Views;
-    using Plugin.StoreReview;
     using Prism.Commands;
     using Prism.Navigation;
     using Rg.Plugins.Popup.Services;
@@ -15,11 +11,6 @@ namespace BrivoTix.Pages
 
     public partial class TripPlannerSearchPage : BaseContentPage
     {
-        public TripPlannerSearchPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one result row in code; the bindings resolve by property name against a
         /// PublicTransportTripViewModel binding context, and nameof keeps them in step with

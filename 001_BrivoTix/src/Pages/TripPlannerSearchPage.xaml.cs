@@ -1,4 +1,3 @@
-using BrivoTix.Common;
 using BrivoTix.Controls;
 using Prism.Navigation;
 using System;
