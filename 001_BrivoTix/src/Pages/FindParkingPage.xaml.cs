@@ -4,7 +4,6 @@ using Xamarin.Forms;
  
 namespace BrivoTix.Pages
 {
-    [Xamarin.Forms.Xaml.XamlFilePath("Pages/Parking/FindParkingPage.xaml")]
     public partial class FindParkingPage : BaseContentPage
     {
         public FindParkingPage()

@@ -311,9 +311,7 @@ namespace BrivoTix.Pages
             private object FindResource (string key)
             {
                 foreach (var parent in parentValues) {
-                    // IsResourcesCreated is checked first, so providers whose resource dictionary
-                    // was never created are skipped without reading their Resources.
-                    if (parent is IResourcesProvider provider && provider.IsResourcesCreated && provider.Resources.TryGetValue (key, out var value))
+                    if (parent is VisualElement provider && provider.Resources.TryGetValue (key, out var value))
                         return value;
                 }
                 object applicationValue = null;

@@ -43,7 +43,7 @@ namespace BrivoTix.Pages
             Resources.Add("BorderColorConverter", borderColorConverter);
 
             SetValue(ShowBackButtonProperty, true);
-            SetBinding(ErrorTextProperty, "ErrorMessage");
+            this.SetBinding(ErrorTextProperty, "ErrorMessage");
             NavigationTitle = Translate("ProfilePage.MyParking");
             Padding = Device.RuntimePlatform == Device.iOS
                 ? new Thickness(0, -20, 0, 0)
