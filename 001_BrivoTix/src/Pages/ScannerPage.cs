@@ -20,7 +20,7 @@ namespace BrivoTix.Pages
         {
             NavigationTitle = Translate("SearchPage.AddTravel");
             SetValue(ShowCloseButtonProperty, true);
-            SetBinding(CloseCommandProperty, nameof(ScannerPageModel.AbortScanningCommand));
+            this.SetBinding(CloseCommandProperty, nameof(ScannerPageModel.AbortScanningCommand));
 
             codeEntry = new Entry { IsTextPredictionEnabled = false };
             codeEntry.SetBinding(IsEnabledProperty, nameof(ScannerPageModel.IsScanning));
