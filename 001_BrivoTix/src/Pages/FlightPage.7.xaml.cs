@@ -199,7 +199,7 @@ namespace BrivoTix.Pages
                             Value = AlrevelColors.alrevel_varselGul,
                         },
                         new Setter {
-                            Property = Layout.PaddingProperty,
+                            Property = Xamarin.Forms.Layout.PaddingProperty,
                             Value = new Thickness (3),
                         },
                     },
@@ -266,7 +266,7 @@ namespace BrivoTix.Pages
                             Value = AlrevelColors.alrevel_varselGul,
                         },
                         new Setter {
-                            Property = Layout.PaddingProperty,
+                            Property = Xamarin.Forms.Layout.PaddingProperty,
                             Value = new Thickness (3),
                         },
                     },

@@ -47,7 +47,7 @@ namespace BrivoTix.Pages
             {
                 var nameScope = new NameScope();
                 NameScope.SetNameScope(this, nameScope);
-                nameScope.RegisterName("flightpage", this);
+                ((INameScope)nameScope).RegisterName("flightpage", this);
             }
             return new object[] { this };
         }
