@@ -62,11 +62,12 @@ namespace BrivoTix.PageModels
         }
 
         /// <summary>
-        /// False when the same flight is already followed in the same context.
+        /// False when the same flight is already followed in the same direction (a travel of one's
+        /// own is a departure).
         /// </summary>
         protected bool IsTravelUnique(Travel travel)
         {
-            return !_travelService.Get().Any(t => t.Flight?.Id == travel?.Flight?.Id && t.TravelContext == travel?.TravelContext);
+            return !_travelService.Get().Any(t => t.Flight?.Id == travel?.Flight?.Id && t.TravelContext.ToDirection() == travel?.TravelContext.ToDirection());
         }
 
         protected string PromptTitleFollowFlight(FormattedLegFlightItem flight)
