@@ -20,14 +20,8 @@ namespace BrivoTix.PageModels
             _queueWebService = queueWebService;
         }
 
-        public override void Initialize(INavigationParameters parameters)
-        {
-            base.Initialize(parameters);
-            TaskEx.RunForget(LoadEstimatedWait());
-        }
-
         /// <summary>
-        /// Each return to the page shows a fresh picture and queue time.
+        /// Each appearance of the page shows a fresh picture and queue time.
         /// </summary>
         public override void PageAppearing(string pageName)
         {
