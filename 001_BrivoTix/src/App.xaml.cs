@@ -19,7 +19,6 @@ using BrivoTix.Services.BagTagService;
 using BrivoTix.Services.ConsentsWebService;
 using BrivoTix.Services.ConsentsWebService.Models;
 using BrivoTix.Services.CreditCardService;
-using BrivoTix.Services.TripPlanner.Models;
 using BrivoTix.Services.Web;
 using BrivoTix.Services.Web.EvChargingService;
 using BrivoTix.Services.WebOrder;
