@@ -39,6 +39,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             this.application = application ?? throw new System.ArgumentNullException(nameof(application));
             Application.SetCurrentApplication(application);
+            Headless.Host.LoadApplication(application);
         }
 
         protected override void OnCreate(Bundle savedInstanceState) => base.OnCreate(savedInstanceState);

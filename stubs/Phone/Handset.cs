@@ -12,12 +12,13 @@ using Android.Content;
 using BrivoTix.Droid;
 using BrivoTix.Services;
 using Headless;
-using Xamarin.Forms;
 
 namespace Phone
 {
     public static class Handset
     {
+        static Handset() => Host.ApplicationLoaded += WebViews.Attach;
+
         // Starts the Backend in this process on a free loopback port and points the app's web
         // clients at it; returns its address.
         public static string StartBackend()
@@ -34,9 +35,7 @@ namespace Phone
             Host.DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("brivotix-").FullName;
             var intent = Intent(extras);
             intent.Action = Android.Content.Intent.ActionMain;
-            var activity = Host.Launch<MainActivity>(intent.AddCategory(Android.Content.Intent.CategoryLauncher));
-            WebViews.Attach(Application.Current);
-            return activity;
+            return Host.Launch<MainActivity>(intent.AddCategory(Android.Content.Intent.CategoryLauncher));
         }
 
         public static Intent Intent(IEnumerable<string> extras)

@@ -37,6 +37,9 @@ namespace Headless
         public static readonly List<Intent> StartedActivities = new List<Intent>();
         public static event Action<Intent> ActivityStarted;
 
+        // The activity has loaded the app (its first page is set, not yet shown).
+        public static event Action<Xamarin.Forms.Application> ApplicationLoaded;
+
         // The last permission request the app made, until it is answered.
         public static (string[] Permissions, int RequestCode)? PendingPermissionRequest { get; private set; }
 
@@ -94,6 +97,8 @@ namespace Headless
         }
 
         public static bool IsGranted(string permission) => granted.Contains(permission);
+
+        internal static void LoadApplication(Xamarin.Forms.Application application) => ApplicationLoaded?.Invoke(application);
 
         internal static void StartActivity(Intent intent)
         {
