@@ -50,6 +50,11 @@ namespace Phone
                             "permission granted|denied, location LAT LON, lowmemory, sleep, resume, wait S, quit");
                 }))
                     Console.Write(Screen.Print());
+                if (Host.Activity.IsFinishing)
+                {
+                    Console.WriteLine(">> The app has closed.");
+                    return;
+                }
             }
         }
 
@@ -63,7 +68,7 @@ namespace Phone
             }
             catch (Exception e) when ((e is ArgumentException || e is InvalidOperationException) && (e.Source == "Android" || e.Source == "Phone"))
             {
-                Console.WriteLine("?? " + e.Message);
+                Console.WriteLine("?? " + e.Message.Split('\n')[0]);
                 return true;
             }
             catch (Exception e)
