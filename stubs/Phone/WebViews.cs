@@ -4,9 +4,7 @@
 // https://localhost/... (an app's sign-in return address) are not loaded: nothing listens there.
 // Cookies are kept in Android.Webkit.CookieManager. Nothing is drawn: the screen shows the address.
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
