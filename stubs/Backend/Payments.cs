@@ -65,7 +65,7 @@ namespace Backend
                     }
                 }
                 var separator = payment.ReturnUrl.Contains('?') ? "&" : "?";
-                return Results.Redirect($"{payment.ReturnUrl}{separator}transactionId={transactionId}&responseCode={(payment.Paid ? "OK" : "Cancel")}");
+                return Results.Redirect($"{payment.ReturnUrl}{separator}transactionId={transactionId}&responseCode={(payment.Paid ? "OK" : "Refused")}");
             });
         }
     }

@@ -1,11 +1,12 @@
 // Stands in for what Xamarin.Forms' Android platform sets up in Forms.Init and does with its
 // renderers: the platform services (UI thread, timers, animation ticker, named sizes, storage), the
 // system resources, the Application.Properties store (a file under the app's data folder), the
-// alerts, action sheets and prompts (answered by the host), and the pages on screen (enabled, and
-// told when they appear and disappear).
+// alerts, action sheets, prompts and date and time dialogs (answered by the host), and the pages
+// on screen (enabled, and told when they appear and disappear).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -161,6 +162,30 @@ namespace Headless
             }
             shown = now;
             return changed;
+        }
+
+        // Android's date and time dialogs: a date or time picker asked for focus (as the app does
+        // with its hidden pickers) opens one; its answer is the date or time to set.
+        internal static void WatchPickers(Application application) => application.DescendantAdded += (sender, e) =>
+        {
+            if (e.Element is DatePicker || e.Element is TimePicker)
+            {
+                ((VisualElement)e.Element).FocusChangeRequested -= PickerFocus;
+                ((VisualElement)e.Element).FocusChangeRequested += PickerFocus;
+            }
+        };
+
+        static void PickerFocus(object sender, VisualElement.FocusRequestArgs request)
+        {
+            if (!request.Focus)
+                return;
+            request.Result = true;
+            if (sender is DatePicker date)
+                Open(new Dialog("Date dialog", date.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), null, new string[0],
+                    text => date.Date = DateTime.Parse(text, CultureInfo.InvariantCulture), () => { }, free: true));
+            else if (sender is TimePicker time)
+                Open(new Dialog("Time dialog", time.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture), null, new string[0],
+                    text => time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture), () => { }, free: true));
         }
 
         // Android's back button: an open dialog is cancelled, then an overlay or the top modal page

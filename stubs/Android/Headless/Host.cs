@@ -98,7 +98,11 @@ namespace Headless
 
         public static bool IsGranted(string permission) => granted.Contains(permission);
 
-        internal static void LoadApplication(Xamarin.Forms.Application application) => ApplicationLoaded?.Invoke(application);
+        internal static void LoadApplication(Xamarin.Forms.Application application)
+        {
+            HeadlessPlatform.WatchPickers(application);
+            ApplicationLoaded?.Invoke(application);
+        }
 
         internal static void StartActivity(Intent intent)
         {
