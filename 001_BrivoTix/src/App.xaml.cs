@@ -426,10 +426,10 @@ namespace BrivoTix
                     if (Current.MainPage is NavigationPage navigationPage &&
                         navigationPage.RootPage is TabbedRootBPage tabbedRootPage)
                     {
-                        // Index 0 is the tab this method opens. Reordering the children of
+                        // Index 3 is the profile tab. Reordering the children of
                         // TabbedRootBPage changes which tab is shown, and the same applies to
                         // index 1 in OpenTravelsPage.
-                        tabbedRootPage.CurrentPage = tabbedRootPage.Children[0];
+                        tabbedRootPage.CurrentPage = tabbedRootPage.Children[3];
                     }
 
                     if (withLogin)
