@@ -13,6 +13,7 @@ namespace BrivoTix.Tests
         public void A_booking_is_paid_only_when_approved_then_listed_in_my_parkings_until_cancelled()
         {
             TestPhone.Start("origin=alrevel://open/login");
+            Screen.Tab(1);
             Screen.Tap("Parking");
             // The arrival and departure dates come from the phone's date dialogs.
             var arrival = Screen.Find("File: calendar_icon_purple.png");
