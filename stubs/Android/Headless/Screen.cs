@@ -301,6 +301,10 @@ namespace Headless
         {
             if (element == null || element is VisualElement v && !v.IsVisible)
                 return;
+            // A grid row of height 0 shows nothing of what it holds (a collapsed error line, say).
+            if (element is View cell && cell.Parent is Grid grid && Grid.GetRowSpan(cell) == 1 && Grid.GetRow(cell) < grid.RowDefinitions.Count
+                && grid.RowDefinitions[Grid.GetRow(cell)].Height is GridLength row && row.IsAbsolute && row.Value == 0)
+                return;
             var off = element is VisualElement ve && !ve.IsEnabled ? " (disabled)" : "";
             switch (element)
             {
