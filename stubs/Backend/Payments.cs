@@ -1,5 +1,5 @@
 // Stand-in for the payment terminal (Nets): the terminal page sends the browser straight back to the
-// return address the payment was registered with, with responseCode=Declined, since no payment can be
+// return address the payment was registered with, with responseCode=Refused, since no payment can be
 // made here. Only a test's own call (Store.ApprovePayments) makes it approve and mark the payment paid;
 // no route, setting or run of the Phone can.
 namespace Backend
@@ -65,7 +65,7 @@ namespace Backend
                     }
                 }
                 var separator = payment.ReturnUrl.Contains('?') ? "&" : "?";
-                return Results.Redirect($"{payment.ReturnUrl}{separator}transactionId={transactionId}&responseCode={(payment.Paid ? "OK" : "Declined")}");
+                return Results.Redirect($"{payment.ReturnUrl}{separator}transactionId={transactionId}&responseCode={(payment.Paid ? "OK" : "Refused")}");
             });
         }
     }

@@ -39,7 +39,7 @@ namespace BrivoTix.Tests
             var parking = new ParkingService();
 
             var unpaid = await parking.ReserveParking(Reservation("OSL-P11"));
-            Assert.Contains("responseCode=Declined", await PayOnTerminal(unpaid.TerminalUrl, approve: false));
+            Assert.Contains("responseCode=Refused", await PayOnTerminal(unpaid.TerminalUrl, approve: false));
             Assert.Null(await parking.ConfirmParking(new ConfirmParkingDTO { TransactionId = unpaid.TransactionId }));
 
             var paid = await parking.ReserveParking(Reservation("OSL-P11"));
