@@ -7,7 +7,7 @@ namespace BrivoTix.Controls
     /// <summary>
     /// A labelled text field in the style of AlrevelEditor: a white box whose one-unit border
     /// turns red while InValidInput is set. Typing updates EntryText (two-way) and runs
-    /// TextChangedCommand with the new text; the return key runs SaveCommand. While the field is
+    /// TextChangedCommand with the typed text; the return key runs SaveCommand. While the field is
     /// enabled and holds text, a clear button runs ClearTextCommand. An optional icon
     /// (IconSource, IconSize) shows beside the text while IconVisible is set.
     /// </summary>
@@ -76,9 +76,8 @@ namespace BrivoTix.Controls
 
         void Handle_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Fires for text set by the binding as well as for typing; the command decides what
-            // to do with a value it already knows.
-            if (TextChangedCommand?.CanExecute(e.NewTextValue) == true)
+            // Only the user's typing (the field has focus), not text the binding sets after a pick.
+            if (entry.IsFocused && TextChangedCommand?.CanExecute(e.NewTextValue) == true)
                 TextChangedCommand.Execute(e.NewTextValue);
         }
 
