@@ -24,6 +24,7 @@ namespace Headless
     {
         static readonly object subscriber = new object();
         static List<Page> shown = new List<Page>();
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Element, Element> watchedPickers = new System.Runtime.CompilerServices.ConditionalWeakTable<Element, Element>();
         static int httpInFlight;
 
         public static MainLoop Loop { get; private set; }
@@ -143,7 +144,14 @@ namespace Headless
                 return false;
             var all = Tree(main).Concat(main.Navigation.ModalStack.SelectMany(Tree)).Concat(Overlays?.Invoke() ?? Enumerable.Empty<Page>());
             foreach (var page in all.ToList())
+            {
+                if (!page.IsPlatformEnabled)
+                {
+                    page.DescendantAdded += (sender, e) => WatchPickers(e.Element);
+                    WatchPickers(page);
+                }
                 page.IsPlatformEnabled = true;
+            }
             var now = VisiblePages();
             var changed = false;
             for (var i = shown.Count - 1; i >= 0; i--)
@@ -161,6 +169,48 @@ namespace Headless
             }
             shown = now;
             return changed;
+        }
+
+        // What a picker's renderer does when the app focuses it (a page's own date button focusing
+        // a hidden DatePicker, say): the phone's picker dialog opens, answered with a date, a time
+        // or an item; the picker takes it and loses focus again (its Unfocused handlers run).
+        static void WatchPickers(Element element)
+        {
+            if ((element is DatePicker || element is TimePicker || element is Picker) && !watchedPickers.TryGetValue(element, out _))
+            {
+                watchedPickers.Add(element, element);
+                ((VisualElement)element).FocusChangeRequested += (sender, e) =>
+                {
+                    if (!e.Focus)
+                        return;
+                    e.Result = true;
+                    OpenPicker((VisualElement)sender);
+                };
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                WatchPickers(child);
+        }
+
+        static void OpenPicker(VisualElement view)
+        {
+            void Focus(bool focused) => view.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
+            void Done() => Loop.Post(() => Focus(false));
+            Focus(true);
+            switch (view)
+            {
+                case DatePicker date:
+                    Open(new Dialog("Date picker", date.Date.ToString("yyyy-MM-dd"), $"{date.MinimumDate:yyyy-MM-dd} to {date.MaximumDate:yyyy-MM-dd}", new string[0],
+                        text => { date.Date = DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture); Done(); }, Done, free: true));
+                    break;
+                case TimePicker time:
+                    Open(new Dialog("Time picker", DateTime.Today.Add(time.Time).ToString("HH:mm"), null, new string[0],
+                        text => { time.Time = TimeSpan.Parse(text, System.Globalization.CultureInfo.InvariantCulture); Done(); }, Done, free: true));
+                    break;
+                case Picker picker:
+                    Open(new Dialog("Picker", picker.Title, null, picker.Items,
+                        text => { picker.SelectedIndex = picker.Items.ToList().FindIndex(i => Same(i, text)); Done(); }, Done));
+                    break;
+            }
         }
 
         // Android's back button: an open dialog is cancelled, then an overlay or the top modal page
