@@ -1,15 +1,17 @@
 // Stands in for what Xamarin.Forms' Android platform sets up in Forms.Init and does with its
 // renderers: the platform services (UI thread, timers, animation ticker, named sizes, storage), the
 // system resources, the Application.Properties store (a file under the app's data folder), the
-// alerts, action sheets and prompts (answered by the host), and the pages on screen (enabled, and
-// told when they appear and disappear).
+// alerts, action sheets and prompts (answered by the host), the picker dialogs a focused picker
+// opens, and the pages on screen (enabled, and told when they appear and disappear).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Text;
@@ -24,7 +26,7 @@ namespace Headless
     {
         static readonly object subscriber = new object();
         static List<Page> shown = new List<Page>();
-        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Element, Element> watchedPickers = new System.Runtime.CompilerServices.ConditionalWeakTable<Element, Element>();
+        static readonly ConditionalWeakTable<Element, Element> watchedPickers = new ConditionalWeakTable<Element, Element>();
         static int httpInFlight;
 
         public static MainLoop Loop { get; private set; }
@@ -195,16 +197,22 @@ namespace Headless
         {
             void Focus(bool focused) => view.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
             void Done() => Loop.Post(() => Focus(false));
+            // A wrong answer closes the dialog, as a cancel does, and is told.
+            Exception Wrong(string text, string what)
+            {
+                Done();
+                return new ArgumentException($"\"{text}\" is not a {what}");
+            }
             Focus(true);
             switch (view)
             {
                 case DatePicker date:
                     Open(new Dialog("Date picker", date.Date.ToString("yyyy-MM-dd"), $"{date.MinimumDate:yyyy-MM-dd} to {date.MaximumDate:yyyy-MM-dd}", new string[0],
-                        text => { date.Date = DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture); Done(); }, Done, free: true));
+                        text => { date.Date = DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : throw Wrong(text, "date"); Done(); }, Done, free: true));
                     break;
                 case TimePicker time:
                     Open(new Dialog("Time picker", DateTime.Today.Add(time.Time).ToString("HH:mm"), null, new string[0],
-                        text => { time.Time = TimeSpan.Parse(text, System.Globalization.CultureInfo.InvariantCulture); Done(); }, Done, free: true));
+                        text => { time.Time = TimeSpan.TryParse(text, CultureInfo.InvariantCulture, out var t) ? t : throw Wrong(text, "time"); Done(); }, Done, free: true));
                     break;
                 case Picker picker:
                     Open(new Dialog("Picker", picker.Title, null, picker.Items,
