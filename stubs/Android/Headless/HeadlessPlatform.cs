@@ -1,8 +1,8 @@
 // Stands in for what Xamarin.Forms' Android platform sets up in Forms.Init and does with its
 // renderers: the platform services (UI thread, timers, animation ticker, named sizes, storage), the
 // system resources, the Application.Properties store (a file under the app's data folder), the
-// alerts, action sheets, prompts and date and time dialogs (answered by the host), and the pages
-// on screen (enabled, and told when they appear and disappear).
+// alerts, action sheets and prompts (answered by the host), the picker dialogs a focused picker
+// opens, and the pages on screen (enabled, and told when they appear and disappear).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Text;
@@ -25,6 +26,7 @@ namespace Headless
     {
         static readonly object subscriber = new object();
         static List<Page> shown = new List<Page>();
+        static readonly ConditionalWeakTable<Element, Element> watchedPickers = new ConditionalWeakTable<Element, Element>();
         static int httpInFlight;
 
         public static MainLoop Loop { get; private set; }
@@ -144,7 +146,14 @@ namespace Headless
                 return false;
             var all = Tree(main).Concat(main.Navigation.ModalStack.SelectMany(Tree)).Concat(Overlays?.Invoke() ?? Enumerable.Empty<Page>());
             foreach (var page in all.ToList())
+            {
+                if (!page.IsPlatformEnabled)
+                {
+                    page.DescendantAdded += (sender, e) => WatchPickers(e.Element);
+                    WatchPickers(page);
+                }
                 page.IsPlatformEnabled = true;
+            }
             var now = VisiblePages();
             var changed = false;
             for (var i = shown.Count - 1; i >= 0; i--)
@@ -164,28 +173,52 @@ namespace Headless
             return changed;
         }
 
-        // Android's date and time dialogs: a date or time picker asked for focus (as the app does
-        // with its hidden pickers) opens one; its answer is the date or time to set.
-        internal static void WatchPickers(Application application) => application.DescendantAdded += (sender, e) =>
+        // What a picker's renderer does when the app focuses it (a page's own date button focusing
+        // a hidden DatePicker, say): the phone's picker dialog opens, answered with a date, a time
+        // or an item; the picker takes it and loses focus again (its Unfocused handlers run).
+        static void WatchPickers(Element element)
         {
-            if (e.Element is DatePicker || e.Element is TimePicker)
+            if ((element is DatePicker || element is TimePicker || element is Picker) && !watchedPickers.TryGetValue(element, out _))
             {
-                ((VisualElement)e.Element).FocusChangeRequested -= PickerFocus;
-                ((VisualElement)e.Element).FocusChangeRequested += PickerFocus;
+                watchedPickers.Add(element, element);
+                ((VisualElement)element).FocusChangeRequested += (sender, e) =>
+                {
+                    if (!e.Focus)
+                        return;
+                    e.Result = true;
+                    OpenPicker((VisualElement)sender);
+                };
             }
-        };
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                WatchPickers(child);
+        }
 
-        static void PickerFocus(object sender, VisualElement.FocusRequestArgs request)
+        static void OpenPicker(VisualElement view)
         {
-            if (!request.Focus)
-                return;
-            request.Result = true;
-            if (sender is DatePicker date)
-                Open(new Dialog("Date dialog", date.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), null, new string[0],
-                    text => date.Date = DateTime.Parse(text, CultureInfo.InvariantCulture), () => { }, free: true));
-            else if (sender is TimePicker time)
-                Open(new Dialog("Time dialog", time.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture), null, new string[0],
-                    text => time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture), () => { }, free: true));
+            void Focus(bool focused) => view.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
+            void Done() => Loop.Post(() => Focus(false));
+            // A wrong answer closes the dialog, as a cancel does, and is told.
+            Exception Wrong(string text, string what)
+            {
+                Done();
+                return new ArgumentException($"\"{text}\" is not a {what}");
+            }
+            Focus(true);
+            switch (view)
+            {
+                case DatePicker date:
+                    Open(new Dialog("Date picker", date.Date.ToString("yyyy-MM-dd"), $"{date.MinimumDate:yyyy-MM-dd} to {date.MaximumDate:yyyy-MM-dd}", new string[0],
+                        text => { date.Date = DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : throw Wrong(text, "date"); Done(); }, Done, free: true));
+                    break;
+                case TimePicker time:
+                    Open(new Dialog("Time picker", DateTime.Today.Add(time.Time).ToString("HH:mm"), null, new string[0],
+                        text => { time.Time = TimeSpan.TryParse(text, CultureInfo.InvariantCulture, out var t) ? t : throw Wrong(text, "time"); Done(); }, Done, free: true));
+                    break;
+                case Picker picker:
+                    Open(new Dialog("Picker", picker.Title, null, picker.Items,
+                        text => { picker.SelectedIndex = picker.Items.ToList().FindIndex(i => Same(i, text)); Done(); }, Done));
+                    break;
+            }
         }
 
         // Android's back button: an open dialog is cancelled, then an overlay or the top modal page

@@ -100,7 +100,6 @@ namespace Headless
 
         internal static void LoadApplication(Xamarin.Forms.Application application)
         {
-            HeadlessPlatform.WatchPickers(application);
             ApplicationLoaded?.Invoke(application);
         }
 
