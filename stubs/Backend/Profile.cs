@@ -25,6 +25,9 @@ namespace Backend
 
         /// <summary>Address and text of every e-mail the profile API sent.</summary>
         public List<(string Email, string Text)> SentEmails { get; } = new List<(string, string)>();
+
+        /// <summary>Transaction id of each card registration to the address its terminal page returns to.</summary>
+        public Dictionary<string, string> CardRegistrations { get; } = new Dictionary<string, string>();
     }
 
     public static class Profile
@@ -180,13 +183,28 @@ namespace Backend
             // Adding a card goes through the payment terminal, which adds none: it returns to the
             // app's address with a response code saying the registration was not completed.
             app.MapPost("/creditcards.example/api/v1/cards/registrations", (HttpContext context, CardRegistration body) => WithUser(store, context, user =>
-                string.IsNullOrEmpty(body.ReturnUrl) ? Results.BadRequest() : Results.Json(new
+            {
+                if (string.IsNullOrEmpty(body.ReturnUrl))
                 {
-                    TerminalUrl = $"https://creditcards.example/terminal/register?transactionId={Store.NewToken()}&returnUrl={Uri.EscapeDataString(body.ReturnUrl)}"
-                })));
+                    return Results.BadRequest();
+                }
+                var transactionId = Store.NewToken();
+                store.CardRegistrations[transactionId] = body.ReturnUrl;
+                return Results.Json(new { TerminalUrl = $"https://creditcards.example/terminal/register?transactionId={transactionId}" });
+            }));
 
-            app.MapGet("/creditcards.example/terminal/register", (string transactionId, string returnUrl) =>
-                Results.Redirect($"{returnUrl}{(returnUrl.Contains('?') ? "&" : "?")}transactionId={transactionId}&responseCode=Cancel"));
+            app.MapGet("/creditcards.example/terminal/register", (string transactionId) =>
+            {
+                string returnUrl;
+                lock (store)
+                {
+                    if (transactionId == null || !store.CardRegistrations.TryGetValue(transactionId, out returnUrl))
+                    {
+                        return Results.NotFound();
+                    }
+                }
+                return Results.Redirect($"{returnUrl}{(returnUrl.Contains('?') ? "&" : "?")}transactionId={transactionId}&responseCode=Cancel");
+            });
 
             app.MapGet("/profil.example/ordrehistorikk/all-users-orders", (HttpContext context) => WithUser(store, context, user =>
                 Results.Json(orders.GetValueOrDefault(user.Id) ?? new List<Dictionary<string, object>>())));
