@@ -21,8 +21,6 @@ namespace Android.App
 
         public virtual void Finish() => IsFinishing = true;
 
-        public void RunOnUiThread(Action action) => Xamarin.Forms.Device.BeginInvokeOnMainThread(action);
-
         public void RequestPermissions(string[] permissions, int requestCode) => Headless.Host.RequestPermissions(permissions, requestCode);
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
@@ -107,8 +105,6 @@ namespace Android.App
     {
         readonly Dictionary<string, NotificationChannel> channels = new Dictionary<string, NotificationChannel>();
 
-        public IList<NotificationChannel> NotificationChannels => new List<NotificationChannel>(channels.Values);
-
         // As on Android, creating an existing channel again only updates its name and description.
         public void CreateNotificationChannel(NotificationChannel channel)
         {
@@ -122,8 +118,6 @@ namespace Android.App
                 channels[channel.Id] = channel;
             }
         }
-
-        public NotificationChannel GetNotificationChannel(string channelId) => channels.TryGetValue(channelId, out var c) ? c : null;
 
         public bool AreNotificationsEnabled() => Headless.Host.NotificationsEnabled;
     }

@@ -1,5 +1,5 @@
 // Stands in for the smaller parts of Mono.Android that the Android head calls: Bundle, Build.VERSION,
-// the manifest enums, Log (kept in memory), Window, View, Color, Uri, the accessibility manager and
+// the manifest enums, Log, Window, View, Color, Uri, the accessibility manager and
 // the web view's cookie manager (cookies kept in memory per host).
 using System;
 using System.Collections.Generic;
@@ -14,9 +14,6 @@ namespace Android
         public static class Permission
         {
             public const string Camera = "android.permission.CAMERA";
-            public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
-            public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
-            public const string PostNotifications = "android.permission.POST_NOTIFICATIONS";
         }
     }
 }
@@ -32,17 +29,11 @@ namespace Android.OS
         public Bundle(Bundle other) => values = new Dictionary<string, object>(other.values);
 
         public bool IsEmpty => values.Count == 0;
-        public int Size() => values.Count;
         public bool ContainsKey(string key) => values.ContainsKey(key);
         public ICollection<string> KeySet() => values.Keys.ToList();
         public object Get(string key) => values.TryGetValue(key, out var v) ? v : null;
         public string GetString(string key) => Get(key) as string;
-        public int GetInt(string key, int defaultValue = 0) => Get(key) is int i ? i : defaultValue;
-        public bool GetBoolean(string key, bool defaultValue = false) => Get(key) is bool b ? b : defaultValue;
         public void PutString(string key, string value) => values[key] = value;
-        public void PutInt(string key, int value) => values[key] = value;
-        public void PutBoolean(string key, bool value) => values[key] = value;
-        public void Remove(string key) => values.Remove(key);
     }
 
     public enum BuildVersionCodes
@@ -52,13 +43,9 @@ namespace Android.OS
 
     public static class Build
     {
-        public const string Manufacturer = "Headless";
-        public const string Model = "Stand-in phone";
-
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.Tiramisu;
-            public const string Release = "13";
         }
     }
 }
@@ -91,26 +78,15 @@ namespace Android.Util
 
     public static class Log
     {
-        // The log cat: the last lines written, newest last.
-        public static readonly List<string> Lines = new List<string>();
-
         public static int WriteLine(LogPriority priority, string tag, string msg)
         {
             var line = $"{priority.ToString()[0]}/{tag}: {msg}";
-            lock (Lines)
-            {
-                Lines.Add(line);
-                if (Lines.Count > 500)
-                    Lines.RemoveAt(0);
-            }
             System.Diagnostics.Debug.WriteLine(line);
             return line.Length;
         }
 
         public static int Debug(string tag, string msg) => WriteLine(LogPriority.Debug, tag, msg);
         public static int Info(string tag, string msg) => WriteLine(LogPriority.Info, tag, msg);
-        public static int Warn(string tag, string msg) => WriteLine(LogPriority.Warn, tag, msg);
-        public static int Error(string tag, string msg) => WriteLine(LogPriority.Error, tag, msg);
     }
 }
 
@@ -121,10 +97,6 @@ namespace Android.Graphics
         public Color(int argb) => ToArgb = argb;
 
         public int ToArgb { get; }
-        public byte A => (byte)(ToArgb >> 24);
-        public byte R => (byte)(ToArgb >> 16);
-        public byte G => (byte)(ToArgb >> 8);
-        public byte B => (byte)ToArgb;
 
         // "#RRGGBB" or "#AARRGGBB", as Color.parseColor.
         public static Color ParseColor(string colorString)
@@ -149,29 +121,17 @@ namespace Android.Net
 
         public static Uri Parse(string uriString) => new Uri(uriString);
 
-        System.Uri Parsed => System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u : null;
-
-        public string Scheme => Parsed?.Scheme;
-        public string Host => Parsed?.Host;
-        public string Path => Parsed?.AbsolutePath;
-
         public override string ToString() => text;
     }
 }
 
 namespace Android.Views
 {
-    [Flags]
-    public enum WindowManagerFlags { TranslucentStatus = 0x04000000, DrawsSystemBarBackgrounds = unchecked((int)0x80000000) }
-
     public class Window
     {
         public Android.Graphics.Color StatusBarColor { get; private set; }
-        public WindowManagerFlags Attributes { get; private set; }
 
         public void SetStatusBarColor(Android.Graphics.Color color) => StatusBarColor = color;
-        public void AddFlags(WindowManagerFlags flags) => Attributes |= flags;
-        public void ClearFlags(WindowManagerFlags flags) => Attributes &= ~flags;
     }
 
     public class View
@@ -187,7 +147,6 @@ namespace Android.Views.Accessibility
     // The screen reader (TalkBack) is on only when the host says so (Headless.Host.ScreenReader).
     public class AccessibilityManager
     {
-        public bool IsEnabled => Headless.Host.ScreenReader;
         public bool IsTouchExplorationEnabled => Headless.Host.ScreenReader;
     }
 }
@@ -223,11 +182,7 @@ namespace Android.Webkit
                 return cookies.TryGetValue(HostOf(url), out var jar) && jar.Count > 0 ? string.Join("; ", jar.Select(c => $"{c.Key}={c.Value}")) : null;
         }
 
-        public bool HasCookies() { lock (cookies) return cookies.Values.Any(j => j.Count > 0); }
-
         public void RemoveAllCookies(object callback) { lock (cookies) cookies.Clear(); }
-
-        public void RemoveSessionCookies(object callback) => RemoveAllCookies(callback);
 
         public void Flush() { }
     }

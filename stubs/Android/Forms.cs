@@ -11,15 +11,12 @@ namespace Xamarin.Forms
     {
         static IReadOnlyList<string> flags = new string[0];
 
-        public static bool IsInitialized { get; private set; }
-
         // Flags are handed to the platform by the next Init.
         public static void SetFlags(params string[] flags) => Forms.flags = flags;
 
         public static void Init(Context activity, Bundle bundle)
         {
             Headless.HeadlessPlatform.Init(flags);
-            IsInitialized = true;
         }
     }
 }

@@ -1,8 +1,7 @@
 // Stands in for the Android-only start-up calls of Xamarin.Essentials, ZXing.Net.Mobile,
 // Rg.Plugins.Popup, Xamarin.Forms.GoogleMaps and FFImageLoading: off a phone they have no native
-// part to set up, so they only record that they ran (Essentials also keeps the activity and the
-// permission results it was given; Rg.Plugins.Popup has the host show its popup stack).
-using System.Collections.Generic;
+// part to set up, so they do nothing (Essentials keeps the activity it was given; Rg.Plugins.Popup
+// has the host show its popup stack).
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -15,13 +14,11 @@ namespace Xamarin.Essentials
 
         public static global::Android.Content.Context AppContext => CurrentActivity?.ApplicationContext;
 
-        public static readonly List<(int RequestCode, string[] Permissions, Permission[] GrantResults)> PermissionResults =
-            new List<(int, string[], Permission[])>();
-
         public static void Init(Activity activity, Bundle bundle) => CurrentActivity = activity;
 
-        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) =>
-            PermissionResults.Add((requestCode, permissions, grantResults));
+        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
+        {
+        }
     }
 }
 
@@ -29,9 +26,9 @@ namespace ZXing.Net.Mobile.Forms.Android
 {
     public static class Platform
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static void Init() => IsInitialized = true;
+        public static void Init()
+        {
+        }
     }
 }
 
@@ -39,13 +36,10 @@ namespace Rg.Plugins.Popup
 {
     public static class Popup
     {
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(global::Android.Content.Context context)
         {
             Headless.HeadlessPlatform.Overlays = () => Services.PopupNavigation.PopupStack;
             Headless.HeadlessPlatform.CloseOverlay = page => Services.PopupNavigation.RemovePageAsync((Pages.PopupPage)page);
-            IsInitialized = true;
         }
     }
 }
@@ -54,9 +48,9 @@ namespace Xamarin
 {
     public static class FormsGoogleMaps
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static void Init(Activity activity, Bundle bundle) => IsInitialized = true;
+        public static void Init(Activity activity, Bundle bundle)
+        {
+        }
     }
 }
 
@@ -64,8 +58,8 @@ namespace FFImageLoading.Forms.Platform
 {
     public static class CachedImageRenderer
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static void Init(bool? enableFastRenderer) => IsInitialized = true;
+        public static void Init(bool? enableFastRenderer)
+        {
+        }
     }
 }

@@ -7,14 +7,8 @@ namespace Microsoft.AppCenter
 {
     public static class AppCenter
     {
-        public static string AppSecret { get; private set; }
-
-        public static IReadOnlyList<Type> Services { get; private set; } = Array.Empty<Type>();
-
         public static void Start(string appSecret, params Type[] services)
         {
-            AppSecret = appSecret;
-            Services = services;
             Console.WriteLine($"[AppCenter] started with {services.Length} service(s)");
         }
     }

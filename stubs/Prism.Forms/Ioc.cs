@@ -30,15 +30,15 @@ namespace Prism.Ioc
 
     public static class IContainerRegistryExtensions
     {
-        /// <summary>Registers the page under its type name, or under the given name.</summary>
-        public static IContainerRegistry RegisterForNavigation<TView>(this IContainerRegistry containerRegistry, string name = null)
+        /// <summary>Registers the page under its type name.</summary>
+        public static IContainerRegistry RegisterForNavigation<TView>(this IContainerRegistry containerRegistry)
             where TView : Page
-            => ((PrismContainer)containerRegistry).RegisterPage(typeof(TView), null, name);
+            => ((PrismContainer)containerRegistry).RegisterPage(typeof(TView), null);
 
         /// <summary>As above; the page gets a TViewModel built by the container as BindingContext.</summary>
-        public static IContainerRegistry RegisterForNavigation<TView, TViewModel>(this IContainerRegistry containerRegistry, string name = null)
+        public static IContainerRegistry RegisterForNavigation<TView, TViewModel>(this IContainerRegistry containerRegistry)
             where TView : Page
-            => ((PrismContainer)containerRegistry).RegisterPage(typeof(TView), typeof(TViewModel), name);
+            => ((PrismContainer)containerRegistry).RegisterPage(typeof(TView), typeof(TViewModel));
     }
 
     internal sealed class PrismContainer : IContainerProvider, IContainerRegistry
@@ -91,9 +91,9 @@ namespace Prism.Ioc
                 .ToArray(), null);
         }
 
-        internal IContainerRegistry RegisterPage(Type view, Type viewModel, string name)
+        internal IContainerRegistry RegisterPage(Type view, Type viewModel)
         {
-            pages[name ?? view.Name] = view;
+            pages[view.Name] = view;
             if (viewModel != null)
             {
                 viewModels[view] = viewModel;

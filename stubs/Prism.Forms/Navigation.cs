@@ -30,9 +30,6 @@ namespace Prism.Navigation
 
     public interface INavigationResult
     {
-        bool Success { get; }
-
-        Exception Exception { get; }
     }
 
     public interface INavigationParameters
@@ -90,11 +87,6 @@ namespace Prism.Navigation
 
     internal sealed class NavigationResult : INavigationResult
     {
-        public NavigationResult(Exception exception) => Exception = exception;
-
-        public bool Success => Exception == null;
-
-        public Exception Exception { get; }
     }
 
     /// <summary>Finds pages and calls the lifecycle members on pages and their page models.</summary>
@@ -191,19 +183,19 @@ namespace Prism.Navigation
         public Task<INavigationResult> GoBackToRootAsync(INavigationParameters parameters = null)
             => Run(() => GoBackToRoot(parameters));
 
-        /// <summary>A failed navigation is answered in the result, not thrown.</summary>
+        /// <summary>A failed navigation is logged, not thrown.</summary>
         static async Task<INavigationResult> Run(Func<Task> navigation)
         {
             Lifecycle.Navigating++;
             try
             {
                 await navigation();
-                return new NavigationResult(null);
+                return new NavigationResult();
             }
             catch (Exception ex)
             {
                 Console.Error.WriteLine($"[Prism] navigation failed: {ex.GetType().Name}: {ex.Message}");
-                return new NavigationResult(ex);
+                return new NavigationResult();
             }
             finally
             {

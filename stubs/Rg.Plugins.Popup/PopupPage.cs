@@ -1,6 +1,5 @@
 // Stand-in for Rg.Plugins.Popup's PopupPage: a ContentPage shown over the current screen by
 // PopupNavigation instead of being pushed on a navigation stack.
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Pages
@@ -14,17 +13,6 @@ namespace Rg.Plugins.Popup.Pages
         {
             get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty);
             set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
-        }
-
-        /// <summary>
-        /// Called by the host when the user taps outside the popup's content.
-        /// </summary>
-        public void SendBackgroundClick()
-        {
-            if (CloseWhenBackgroundIsClicked)
-            {
-                PopupNavigation.RemovePageAsync(this);
-            }
         }
     }
 }

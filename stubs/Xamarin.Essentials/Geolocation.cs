@@ -2,7 +2,6 @@
 // (the Phone's "location LAT LON" sets DeviceLocation); before that there is none and the answers
 // are null, as on a phone that has no fix.
 using System;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -14,13 +13,8 @@ namespace Xamarin.Essentials
 
         public static Task<Location> GetLastKnownLocationAsync() => Task.FromResult(DeviceLocation);
 
-        public static Task<Location> GetLocationAsync() => GetLocationAsync(new GeolocationRequest());
-
-        public static Task<Location> GetLocationAsync(GeolocationRequest request) => GetLocationAsync(request, CancellationToken.None);
-
-        public static Task<Location> GetLocationAsync(GeolocationRequest request, CancellationToken cancelToken)
+        public static Task<Location> GetLocationAsync(GeolocationRequest request)
         {
-            cancelToken.ThrowIfCancellationRequested();
             var location = DeviceLocation;
             return Task.FromResult(location == null ? null : new Location(location.Latitude, location.Longitude));
         }
@@ -38,12 +32,6 @@ namespace Xamarin.Essentials
 
     public class GeolocationRequest
     {
-        public GeolocationRequest()
-        {
-        }
-
-        public GeolocationRequest(GeolocationAccuracy accuracy) => DesiredAccuracy = accuracy;
-
         public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
         {
             DesiredAccuracy = accuracy;

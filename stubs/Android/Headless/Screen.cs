@@ -62,7 +62,6 @@ namespace Headless
 
         public static void Tap(string text) => Tap(Find(text));
         public static void Type(string text, string value) => Type(Find(text), value);
-        public static void Pick(string text, string item) => Pick(Find(text), item);
 
         public static void Tap(int number) => Act(number, target =>
         {
