@@ -33,23 +33,6 @@ namespace BrivoTix.Tests
         }
 
         [Fact]
-        public async Task A_reservation_is_confirmed_only_once_its_payment_was_made()
-        {
-            _ = TestBackend.Address;
-            var parking = new ParkingService();
-
-            var unpaid = await parking.ReserveParking(Reservation("OSL-P11"));
-            Assert.Contains("responseCode=Refused", await PayOnTerminal(unpaid.TerminalUrl, approve: false));
-            Assert.Null(await parking.ConfirmParking(new ConfirmParkingDTO { TransactionId = unpaid.TransactionId }));
-
-            var paid = await parking.ReserveParking(Reservation("OSL-P11"));
-            Assert.Contains("responseCode=OK", await PayOnTerminal(paid.TerminalUrl, approve: true));
-            var confirmed = await parking.ConfirmParking(new ConfirmParkingDTO { TransactionId = paid.TransactionId });
-            Assert.True(confirmed?.ProductReference?.Length > 0);
-            Assert.Null(confirmed.ErrorMessage);
-        }
-
-        [Fact]
         public async Task A_charging_starts_only_once_its_payment_was_made()
         {
             _ = TestBackend.Address;

@@ -14,6 +14,8 @@ namespace BrivoTix.Tests
             Assert.Equal("The flight to Bergen could not be saved.", string.Format(strings.GetString("FlightPage.SaveFlight.Error"), "Bergen"));
             Assert.Equal("My travels", new TranslateExtension { Text = "Menu.MyTravels" }.ProvideValue(null));
             Assert.Equal("No.Such.Key", new TranslateExtension { Text = "No.Such.Key" }.ProvideValue(null));
+            Assert.Equal("hour", this.GetText("Date.Hour"));
+            Assert.Equal("No.Such.Key", this.GetText("No.Such.Key"));
         }
     }
 }

@@ -12,11 +12,8 @@ namespace BrivoTix.Contracts
 
         public Account(string username, IDictionary<string, string> properties)
         {
-            Username = username;
             Properties = new Dictionary<string, string>(properties ?? new Dictionary<string, string>());
         }
-
-        public string Username { get; set; }
 
         public Dictionary<string, string> Properties { get; set; } = new Dictionary<string, string>();
 

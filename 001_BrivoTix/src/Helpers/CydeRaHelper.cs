@@ -16,7 +16,7 @@ namespace BrivoTix.Helpers
         {
             return "{ stopPlace(id: \"" + stationId + "\") { id name estimatedCalls(startTime: \"" +
                    startTime.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture) +
-                   "\" numberOfDepartures: 20) { aimedDepartureTime expectedDepartureTime destinationDisplay { frontText } " +
+                   "\" numberOfDepartures: 20) { expectedDepartureTime destinationDisplay { frontText } " +
                    "serviceJourney { journeyPattern { " + LineFields + " } } } } }";
         }
 

@@ -25,7 +25,6 @@ namespace BrivoTix.PageModels
         {
             Title = title;
             TypeOfTile = typeOfTile;
-            IsCountdown = isCountdown;
             TemplateType = templateType;
             ShouldShowTitle = shouldShowTitle;
         }
@@ -41,12 +40,9 @@ namespace BrivoTix.PageModels
             TypeOfTile = typeOfTile;
             Direction = direction;
             ShouldShowTitle = shouldShowTitle;
-            IsTappable = isTappable;
             DepartureIata = departureIata;
-            HasSecurityQueue = hasSecurityQueue;
             ShouldShowWebcamIconWhen = shouldShowWebcamIconWhen;
             DepartureDate = departureDate;
-            IsInAccessibleTree = isInAccessibleTree;
             ArrivalIata = arrivalIata;
             TemplateType = FlightTileTemplate.Security;
         }
@@ -58,14 +54,6 @@ namespace BrivoTix.PageModels
         public TileType TypeOfTile { get; protected set; }
 
         public FlightTileTemplate TemplateType { get; protected set; }
-
-        public bool IsCountdown { get; }
-
-        public bool IsTappable { get; }
-
-        public bool IsInAccessibleTree { get; }
-
-        public bool HasSecurityQueue { get; }
 
         public SecurityTileStatus ShouldShowWebcamIconWhen { get; }
 

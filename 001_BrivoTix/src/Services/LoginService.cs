@@ -59,7 +59,6 @@ namespace BrivoTix.Services
                 {
                     return false;
                 }
-                account.Username = claims["sub"];
                 foreach (var claim in claims)
                 {
                     account.Properties["claim_" + claim.Key] = claim.Value;

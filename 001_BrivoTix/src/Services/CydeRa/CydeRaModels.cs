@@ -6,17 +6,11 @@ namespace BrivoTix.Services.CydeRa
     #region GraphQL
 
     /// <summary>
-    /// The answer of the journey planner: the asked data, or the errors of the query.
+    /// The answer of the journey planner: the asked data.
     /// </summary>
     public class GraphQLResponse<T>
     {
         public T Data { get; set; }
-        public List<GraphQLError> Errors { get; set; }
-    }
-
-    public class GraphQLError
-    {
-        public string Message { get; set; }
     }
 
     /// <summary>
@@ -51,7 +45,6 @@ namespace BrivoTix.Services.CydeRa
     /// </summary>
     public class EstimatedCall
     {
-        public DateTime AimedDepartureTime { get; set; }
         public DateTime ExpectedDepartureTime { get; set; }
         public DestinationDisplay DestinationDisplay { get; set; }
         public ServiceJourney ServiceJourney { get; set; }
