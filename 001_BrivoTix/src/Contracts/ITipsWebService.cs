@@ -8,7 +8,6 @@ namespace BrivoTix.Contracts
     public interface ITipsWebService
     {
         Task<Offers> GetTipsTravel(Travel travel);
-        Task<List<Offer>> GetTipsIata(string iata);
         Task<List<Offer>> GetAllActiveTipsAndOffersIata(string iata);
     }
 }
