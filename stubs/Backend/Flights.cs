@@ -13,8 +13,8 @@ namespace Backend
         /// <summary>User id to the leg ids and intentions of the flights the user follows.</summary>
         public Dictionary<string, List<FollowedFlight>> Followed { get; } = new Dictionary<string, List<FollowedFlight>>();
 
-        /// <summary>Leg ids registered for push messages, with the intention given.</summary>
-        public Dictionary<string, string> PushSubscriptions { get; } = new Dictionary<string, string>();
+        /// <summary>Leg ids registered for push messages, each with the intention given.</summary>
+        public HashSet<(string FlightLegId, string Intention)> PushSubscriptions { get; } = new HashSet<(string, string)>();
 
         public Airport Airport(string iata) => Airports.FirstOrDefault(a => string.Equals(a.Iata, iata, StringComparison.OrdinalIgnoreCase));
     }
@@ -122,17 +122,19 @@ namespace Backend
                 }
                 lock (store)
                 {
-                    store.PushSubscriptions[body.FlightLegId] = body.Intention;
+                    store.PushSubscriptions.Add((body.FlightLegId, body.Intention));
                 }
                 return Results.Ok();
             });
 
+            // The app names the leg alone; removing what the server does not hold is done as well.
             app.MapDelete("/push.example/api/v1/subscriptions/{legId}", (string legId) =>
             {
                 lock (store)
                 {
-                    return store.PushSubscriptions.Remove(legId) ? Results.Ok() : Results.NotFound();
+                    store.PushSubscriptions.RemoveWhere(s => s.FlightLegId == legId);
                 }
+                return Results.Ok();
             });
         }
 

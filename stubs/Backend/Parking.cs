@@ -11,15 +11,6 @@ namespace Backend
 
         /// <summary>Reservations waiting for their payment, by transaction id.</summary>
         public Dictionary<string, ParkingBooking> Reservations { get; } = new Dictionary<string, ParkingBooking>();
-
-        /// <summary>The user a token (bearer header or posted) belongs to.</summary>
-        public User UserOfToken(string token)
-        {
-            lock (this)
-            {
-                return token != null && AccessTokens.TryGetValue(token, out var id) ? Users.FirstOrDefault(u => u.Id == id) : null;
-            }
-        }
     }
 
     public class ParkingData

@@ -26,8 +26,8 @@ namespace Backend
         /// <summary>Address and text of every e-mail the profile API sent.</summary>
         public List<(string Email, string Text)> SentEmails { get; } = new List<(string, string)>();
 
-        /// <summary>Transaction id of each card registration to the address its terminal page returns to.</summary>
-        public Dictionary<string, string> CardRegistrations { get; } = new Dictionary<string, string>();
+        /// <summary>Transaction id of each card registration to its user and the address its terminal page returns to.</summary>
+        public Dictionary<string, (string UserId, string ReturnUrl)> CardRegistrations { get; } = new Dictionary<string, (string, string)>();
     }
 
     public static class Profile
@@ -41,6 +41,8 @@ namespace Backend
                 Answers(store, answer.UserId)[answer.ConsentId] = (answer.HasConsented, answer.Version);
             }
             var orders = Store.Seed<Dictionary<string, List<Dictionary<string, object>>>>("orders");
+            store.Cards.Remove("terminal", out var terminalCards);
+            var terminalCard = terminalCards[0];
 
             app.MapGet(profile, (HttpContext context) => WithUser(store, context, user => Results.Json(user)));
 
@@ -98,10 +100,6 @@ namespace Backend
                 store.Users.Remove(user);
                 store.Cards.Remove(user.Id);
                 store.ConsentAnswers.Remove(user.Id);
-                foreach (var token in store.AccessTokens.Where(t => t.Value == user.Id).Select(t => t.Key).ToList())
-                {
-                    store.AccessTokens.Remove(token);
-                }
                 return Results.Ok();
             }));
 
@@ -180,8 +178,10 @@ namespace Backend
             app.MapDelete("/creditcards.example/api/v1/cards/{id}", (HttpContext context, string id) => WithUser(store, context, user =>
                 store.Cards.GetValueOrDefault(user.Id)?.RemoveAll(c => c["id"].ToString() == id) > 0 ? Results.Ok() : Results.NotFound()));
 
-            // Adding a card goes through the payment terminal, which adds none: it returns to the
-            // app's address with a response code saying the registration was not completed.
+            // Adding a card goes through the payment provider's terminal, which answers Refused, as
+            // the payment terminal does, unless a test's own call approved payments
+            // (Store.ApprovePayments): then it adds the terminal's test card (Data/cards.json,
+            // "terminal") to the user's cards and answers OK.
             app.MapPost("/creditcards.example/api/v1/cards/registrations", (HttpContext context, CardRegistration body) => WithUser(store, context, user =>
             {
                 if (string.IsNullOrEmpty(body.ReturnUrl))
@@ -189,21 +189,29 @@ namespace Backend
                     return Results.BadRequest();
                 }
                 var transactionId = Store.NewToken();
-                store.CardRegistrations[transactionId] = body.ReturnUrl;
+                store.CardRegistrations[transactionId] = (user.Id, body.ReturnUrl);
                 return Results.Json(new { TerminalUrl = $"https://creditcards.example/terminal/register?transactionId={transactionId}" });
             }));
 
             app.MapGet("/creditcards.example/terminal/register", (string transactionId) =>
             {
-                string returnUrl;
+                (string UserId, string ReturnUrl) registration;
+                bool approved;
                 lock (store)
                 {
-                    if (transactionId == null || !store.CardRegistrations.TryGetValue(transactionId, out returnUrl))
+                    if (transactionId == null || !store.CardRegistrations.Remove(transactionId, out registration))
                     {
                         return Results.NotFound();
                     }
+                    approved = store.ApprovePayments;
+                    if (approved)
+                    {
+                        store.Cards.TryAdd(registration.UserId, new List<Dictionary<string, object>>());
+                        store.Cards[registration.UserId].Add(new Dictionary<string, object>(terminalCard) { ["id"] = transactionId });
+                    }
                 }
-                return Results.Redirect($"{returnUrl}{(returnUrl.Contains('?') ? "&" : "?")}transactionId={transactionId}&responseCode=Cancel");
+                var returnUrl = registration.ReturnUrl;
+                return Results.Redirect($"{returnUrl}{(returnUrl.Contains('?') ? "&" : "?")}transactionId={transactionId}&responseCode={(approved ? "OK" : "Refused")}");
             });
 
             app.MapGet("/profil.example/ordrehistorikk/all-users-orders", (HttpContext context) => WithUser(store, context, user =>

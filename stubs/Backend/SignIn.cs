@@ -1,10 +1,11 @@
 // Stand-in for the identity server (login.example): authorize signs the Backend's test user in at
-// once, token hands out and refreshes tokens, userinfo answers for the token's user.
+// once, token hands out and refreshes tokens, userinfo answers for the token's user. Access and
+// refresh tokens name their user, so that they stay good after a restart of the Backend.
 namespace Backend
 {
     public partial class Store
     {
-        /// <summary>Authorization code or refresh token to user id.</summary>
+        /// <summary>Authorization code to user id; a code is good once.</summary>
         public Dictionary<string, string> Grants { get; } = new Dictionary<string, string>();
     }
 
@@ -24,11 +25,10 @@ namespace Backend
                 }
                 var user = store.Users[0];
                 var code = Store.NewToken();
-                var accessToken = Store.NewToken();
+                var accessToken = Store.NewToken(user);
                 lock (store)
                 {
                     store.Grants[code] = user.Id;
-                    store.AccessTokens[accessToken] = user.Id;
                 }
                 return Results.Redirect($"{redirect_uri}#code={code}&access_token={accessToken}&token_type=Bearer" +
                     $"&expires_in={TokenLifetimeSeconds}&scope={Uri.EscapeDataString(scope ?? string.Empty)}&state={Uri.EscapeDataString(state)}");
@@ -37,22 +37,19 @@ namespace Backend
             app.MapPost(root + "/token", async (HttpRequest request) =>
             {
                 var form = await request.ReadFormAsync();
-                var grant = form["grant_type"] == "authorization_code" ? form["code"].ToString()
-                    : form["grant_type"] == "refresh_token" ? form["refresh_token"].ToString() : null;
                 lock (store)
                 {
-                    if (grant == null || !store.Grants.Remove(grant, out var userId))
+                    var user = form["grant_type"] == "authorization_code" && store.Grants.Remove(form["code"].ToString(), out var userId)
+                        ? store.Users.FirstOrDefault(u => u.Id == userId)
+                        : form["grant_type"] == "refresh_token" ? store.UserOfToken(form["refresh_token"]) : null;
+                    if (user == null)
                     {
                         return Results.BadRequest(new { error = "invalid_grant" });
                     }
-                    var accessToken = Store.NewToken();
-                    var refreshToken = Store.NewToken();
-                    store.AccessTokens[accessToken] = userId;
-                    store.Grants[refreshToken] = userId;
                     return Results.Json(new Dictionary<string, object>
                     {
-                        ["access_token"] = accessToken,
-                        ["refresh_token"] = refreshToken,
+                        ["access_token"] = Store.NewToken(user),
+                        ["refresh_token"] = Store.NewToken(user),
                         ["token_type"] = "Bearer",
                         ["expires_in"] = TokenLifetimeSeconds
                     });

@@ -14,9 +14,6 @@ namespace Backend
         /// <summary>Users of the airport's profile; the first one is the test user that signs in.</summary>
         public List<User> Users { get; }
 
-        /// <summary>Access token to user id, for every token the sign-in stand-in handed out.</summary>
-        public Dictionary<string, string> AccessTokens { get; } = new Dictionary<string, string>();
-
         public Store()
         {
             Users = Seed<List<User>>("users");
@@ -35,10 +32,16 @@ namespace Backend
         public User UserOf(HttpContext context)
         {
             var header = context.Request.Headers.Authorization.ToString();
-            var token = header.StartsWith("Bearer ") ? header.Substring(7) : null;
+            return UserOfToken(header.StartsWith("Bearer ") ? header.Substring(7) : null);
+        }
+
+        /// <summary>The user a token (bearer header or posted) names; null for a user that is not (or no longer) here.</summary>
+        public User UserOfToken(string token)
+        {
+            var parts = token?.Split('.');
             lock (this)
             {
-                return token != null && AccessTokens.TryGetValue(token, out var id) ? Users.FirstOrDefault(u => u.Id == id) : null;
+                return parts?.Length == 2 ? Users.FirstOrDefault(u => u.Id == parts[0]) : null;
             }
         }
 
@@ -46,6 +49,9 @@ namespace Backend
         {
             return Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
         }
+
+        /// <summary>A token that names its user, so that a later Backend process knows whose it is, as an identity server's outlive its restarts.</summary>
+        public static string NewToken(User user) => $"{user.Id}.{NewToken()}";
     }
 
     public class User

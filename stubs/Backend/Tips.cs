@@ -21,13 +21,13 @@ namespace Backend
                     && (labelType == null || Labelled(t, labelType))
                     && (date == null || ValidOn(t, date.Value)))));
 
-            // Tips for a flight: departure-airport tips valid on the departure date, arrival-airport
-            // tips valid on the arrival date.
+            // Tips for a flight: published departure-airport tips valid on the departure date,
+            // published arrival-airport tips valid on the arrival date.
             app.MapGet("/tilbud-apps.example/api/v2/flight", (string departureIata, string arrivalIata, DateTime? departureDate, DateTime? arrivalDate) =>
                 Results.Json(new
                 {
-                    Departure = tips.Where(t => At(t, departureIata) && ValidOn(t, departureDate ?? DateTime.Today)),
-                    Arrival = tips.Where(t => At(t, arrivalIata) && ValidOn(t, arrivalDate ?? DateTime.Today))
+                    Departure = tips.Where(t => (bool)t["published"] && At(t, departureIata) && ValidOn(t, departureDate ?? DateTime.Today)),
+                    Arrival = tips.Where(t => (bool)t["published"] && At(t, arrivalIata) && ValidOn(t, arrivalDate ?? DateTime.Today))
                 }));
         }
     }

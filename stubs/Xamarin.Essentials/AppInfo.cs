@@ -1,6 +1,6 @@
-// Stand-in for Xamarin.Essentials.AppInfo: the name and version of the running program (the
+// Stand-in for Xamarin.Essentials.AppInfo: the package name and version of the running program (the
 // Phone's), and the request to show the app's settings, handed to the host. Where the app's
-// Android manifest is installed beside the program, the version is the package's, as on a phone.
+// Android manifest is installed beside the program, the package name and version are the app's, as on a phone.
 using System.IO;
 using System.Reflection;
 using System.Xml.Linq;
@@ -17,7 +17,7 @@ namespace Xamarin.Essentials
 
         static Assembly App => Assembly.GetEntryAssembly() ?? typeof(AppInfo).Assembly;
 
-        public static string Name => App.GetName().Name;
+        public static string PackageName => (string)manifest?.Attribute("package") ?? App.GetName().Name;
 
         public static string VersionString =>
             (string)manifest?.Attribute(android + "versionName")
@@ -26,6 +26,6 @@ namespace Xamarin.Essentials
 
         public static string BuildString => (string)manifest?.Attribute(android + "versionCode") ?? App.GetName().Version?.Revision.ToString();
 
-        public static void ShowSettingsUI() => PhoneRequests.Hand("settings", Name);
+        public static void ShowSettingsUI() => PhoneRequests.Hand("settings", PackageName);
     }
 }

@@ -1,8 +1,6 @@
-using System.Collections.Generic;
 using System.Linq;
 using BrivoTix.Pages;
 using Headless;
-using Xamarin.Forms;
 using Xunit;
 
 namespace BrivoTix.Tests
@@ -10,7 +8,7 @@ namespace BrivoTix.Tests
     public class JobCardsTests
     {
         [Fact]
-        public void CardsAreListedOneIsRemovedAndTheAddCardPageOpens()
+        public void CardsAreListedOneIsRemovedAndOneIsAddedOnTheTerminal()
         {
             var cards = TestBackend.Store.Cards["u-1001"].ToList();
             try
@@ -26,15 +24,19 @@ namespace BrivoTix.Tests
                 Assert.Empty(TestBackend.Store.Cards["u-1001"]);
                 Assert.DoesNotContain("4242", Screen.Print());
 
-                // The card terminal stand-in returns at once without a card; the app goes back.
-                var opened = new List<Page>();
-                ((NavigationPage)Application.Current.MainPage).Pushed += (sender, e) => opened.Add(e.Page);
+                // The card terminal refuses; approved by the test, it registers its test card.
                 Screen.Tap("Add new payment card");
-                Assert.IsType<AddCreditCardPage>(Assert.Single(opened));
+                Assert.IsType<AddCreditCardPage>(TestPhone.Shown);
+                Screen.Find(this.GetText("Error.General"));
+                Screen.Back();
+                TestBackend.Store.ApprovePayments = true;
+                Screen.Tap("Add new payment card");
                 Assert.IsType<CreditCardPage>(TestPhone.Shown);
+                Screen.Find("**** **** **** 0004 | Expires 12/30");
             }
             finally
             {
+                TestBackend.Store.ApprovePayments = false;
                 TestBackend.Store.Cards["u-1001"] = cards;
             }
         }
