@@ -224,6 +224,11 @@ namespace BrivoTix.Droid
             this.AppCenterCrashReport(nameof(OnCreate), exception, properties);
         }
 
+        public override void OnBackPressed()
+        {
+            Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed);
+        }
+
         /// <summary>
         /// In android we need to create a channel to which notifications will be send. User canditionally turn on/ off those. 
         /// </summary>

@@ -14,5 +14,8 @@ namespace Rg.Plugins.Popup.Pages
             get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty);
             set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
         }
+
+        // A popup is not on the navigation stack: unless a page overrides this, back closes it.
+        protected override bool OnBackButtonPressed() => false;
     }
 }

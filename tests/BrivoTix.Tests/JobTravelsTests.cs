@@ -45,6 +45,15 @@ namespace BrivoTix.Tests
             Assert.IsType<TravelsPage>(TestPhone.Shown);
             Assert.DoesNotContain("SK4011", Screen.Print());
             Assert.DoesNotContain(TestPhone.Resolve<ITravelService>().Get(), t => t.Flight.FlightIds.Any(i => i.FlightId == "SK4011"));
+
+            // A Bergen departure's Security tile opens the airport's webcam popup; the back button closes it.
+            Screen.Tab(1);
+            Host.NewIntent(Phone.Handset.Intent(new[] { $"origin=alrevel://open/shared/travel/SK4020-BGO-OSL-{day:yyyyMMdd}" }));
+            Screen.Tap("Gate B12");
+            Screen.Tap(this.GetText("FlightPage.Security"));
+            Assert.IsType<WebcamPopupPage>(TestPhone.Shown);
+            Screen.Back();
+            Assert.IsType<FlightPage>(TestPhone.Shown);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace BrivoTix.Tests
     public class JobTripPlannerTests
     {
         [Fact]
-        public void AStopFoundByNameToTheAirportAtATimeGivesTripsAndOneTripsLegs()
+        public void AStopFoundByNameToTheAirportOnADayAtATimeGivesTripsAndOneTripsLegs()
         {
             TestPhone.Start();
             Screen.Tab(3);
@@ -22,8 +22,11 @@ namespace BrivoTix.Tests
             // Picking the stops fills both fields without a new stop search.
             Assert.DoesNotContain(this.GetText("TripPlanner.NoStationsResultDescription"), Screen.Print());
 
+            // The date picked beside the time reaches the search.
+            Screen.Pick(Number(t => t is DatePicker), DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"));
             Screen.Pick(Number(t => t is TimePicker), "07:00");
             Screen.Tap(this.GetText("TripPlanner.Search"));
+            Assert.Contains(this.GetText("Date.Tomorrow"), Screen.Print());
             Screen.Tap(Number(t => t is Cell c && c.BindingContext is PublicTransportTripViewModel));
             Phone.Handset.Execute("wait 1");
 

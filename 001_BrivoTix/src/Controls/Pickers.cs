@@ -42,8 +42,9 @@ namespace BrivoTix.Controls
     }
 
     /// <summary>
-    /// Picks a date and a time of day together. SelectedDateTime (two-way) is kept at or after
-    /// MinimumDate and rounded to whole steps of MinuteInterval minutes.
+    /// Picks a date and a time of day together; on Android the time of day only, beside the
+    /// platform's own date picker. SelectedDateTime (two-way) is kept at or after MinimumDate and
+    /// rounded to whole steps of MinuteInterval minutes.
     /// </summary>
     public class CustomTimePicker : ContentView
     {
@@ -58,7 +59,7 @@ namespace BrivoTix.Controls
         public static readonly BindableProperty MinuteIntervalProperty =
             BindableProperty.Create(nameof(MinuteInterval), typeof(int), typeof(CustomTimePicker), 1);
 
-        private readonly DatePicker datePicker = new DatePicker { Format = "D", HorizontalOptions = LayoutOptions.CenterAndExpand };
+        private readonly DatePicker datePicker = new DatePicker { Format = "D", HorizontalOptions = LayoutOptions.CenterAndExpand, IsVisible = Device.RuntimePlatform != Device.Android };
         private readonly TimePicker timePicker = new TimePicker { Format = "HH:mm", HorizontalOptions = LayoutOptions.CenterAndExpand };
         private bool showing;
 

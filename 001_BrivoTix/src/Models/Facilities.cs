@@ -24,6 +24,9 @@ namespace BrivoTix.Models
     public class FacilityTag
     {
         public string Name { get; set; }
+
+        // The location picker shows each choice's text.
+        public override string ToString() => Name;
     }
 
     /// <summary>

@@ -46,7 +46,8 @@ namespace BrivoTix.PageModels
 
         /// <summary>
         /// A flight can be followed until it has arrived (the status time when it has one, else the
-        /// scheduled arrival) and when it departs no more than FollowDaysAhead days from now.
+        /// scheduled arrival) and when it departs by the end of the FollowDaysAhead-th day from today,
+        /// the last day the flight search's calendar offers.
         /// </summary>
         protected bool IsflightInFollowTimerange(FormattedLegFlightItem flight)
         {
@@ -58,7 +59,7 @@ namespace BrivoTix.PageModels
 
             var now = DateTime.UtcNow;
             var departure = flight.Departure?.FlightDepartureDate ?? arrival;
-            return arrival.Value >= now && departure.Value <= now.AddDays(FollowDaysAhead);
+            return arrival.Value >= now && departure.Value < DateTime.Today.AddDays(FollowDaysAhead + 1).ToUniversalTime();
         }
 
         /// <summary>

@@ -40,9 +40,8 @@ namespace Headless
         public static readonly Queue<string> Answers = new Queue<string>();
         public static event Action<Dialog> DialogOpened;
 
-        // Pages shown over the page stack by a popup library, topmost last, and how to close one.
+        // Pages shown over the page stack by a popup library, topmost last.
         public static Func<IEnumerable<Page>> Overlays { get; set; }
-        public static Action<Page> CloseOverlay { get; set; }
 
         static HeadlessPlatform() => DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
         {
@@ -221,20 +220,14 @@ namespace Headless
             }
         }
 
-        // Android's back button: an open dialog is cancelled, then an overlay or the top modal page
-        // may handle it or is closed, then the main page may handle it (a navigation page pops).
+        // Android's back button as Forms gets it: an open dialog is cancelled, then the top modal
+        // page may handle it or is closed, then the main page may handle it (a navigation page
+        // pops). Overlays (popups) get it only through their library, where the activity hands it on.
         public static bool SendBackButtonPressed()
         {
             if (Dialogs.Count > 0)
             {
                 Dialogs[Dialogs.Count - 1].Cancel();
-                return true;
-            }
-            var overlay = Overlays?.Invoke()?.LastOrDefault();
-            if (overlay != null)
-            {
-                if (!overlay.SendBackButtonPressed())
-                    CloseOverlay?.Invoke(overlay);
                 return true;
             }
             var main = Application.Current?.MainPage;
