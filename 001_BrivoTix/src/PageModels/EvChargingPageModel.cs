@@ -251,7 +251,7 @@ namespace BrivoTix.PageModels
 
             ChargerIdError = false;
             // Covers no match in any lot, and a match whose connector list is empty.
-            if (chargingPoint == null || !chargingPoint.Connectors.Any())
+            if (chargingPoint?.Connectors?.Any() != true)
             {
                 ErrorMessage = this.GetText("EvChargingPage.NoChargerWithPin");
                 return;
