@@ -34,5 +34,19 @@ namespace BrivoTix.Tests
                 PhoneRequests.All.TakeLast(2).Select(r => r.Kind + " " + r.Text.Split(';')[0]));
             Assert.Equal("https://facilities.example/fjord-kitchen/menu", Host.StartedActivities.Last().DataString);
         }
+
+        [Fact]
+        public void AFilterLeftWithoutShowingResultsDoesNotFilterTheNextLocation()
+        {
+            TestPhone.Start();
+            Screen.Tab(3);
+            Screen.Tap("Food and drink");
+            Screen.Tap("Filter");
+            Screen.Tap(Screen.Find("Cafe") + 1);
+            Screen.Back();
+            Screen.Tap("All");
+            Screen.Answer("Domestic");
+            Screen.Find("Fjord Kitchen");
+        }
     }
 }

@@ -444,7 +444,7 @@ namespace BrivoTix.PageModels
 
             // Remembered so that CloseFilter can reapply the same location.
             _facilityLocation = facilityTag;
-            Facilities = _filters.Any() ? FilterOnSelectedFilterTags(locationFilteredFacilities) : locationFilteredFacilities;
+            Facilities = (_facilityFilters.Any() || _allergyFilters.Any()) ? FilterOnSelectedFilterTags(locationFilteredFacilities) : locationFilteredFacilities;
             IsBusy = false;
         }
 
