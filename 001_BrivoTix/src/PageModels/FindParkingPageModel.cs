@@ -72,12 +72,15 @@ namespace BrivoTix.PageModels
                     if (flightCardParameters.DepDate != null)
                     {
                         var schedDateTime = (DateTime) flightCardParameters.DepDate;
-                        FromDate = ToDate = MinimumFromDateTime = schedDateTime.Date;
-                        // From a flight the search covers the departure day, starting two hours
-                        // before and ending two hours after the scheduled time, each rounded up to
-                        // the half hour.
-                        FromTime = schedDateTime.AddHours(-2).RoundUpHalfHour().TimeOfDay;
-                        ToTime = schedDateTime.AddHours(2).RoundUpHalfHour().TimeOfDay;
+                        var fromDateTime = schedDateTime.AddHours(-2).RoundUpHalfHour();
+                        var toDateTime = schedDateTime.AddHours(2).RoundUpHalfHour();
+                        ToDate = toDateTime.Date;
+                        FromDate = MinimumFromDateTime = fromDateTime.Date;
+                        // From a flight the search starts two hours before and ends two hours
+                        // after the scheduled time, each rounded up to the half hour, on the days
+                        // those times fall on.
+                        FromTime = fromDateTime.TimeOfDay;
+                        ToTime = toDateTime.TimeOfDay;
                     }
                     else
                     {
@@ -92,8 +95,8 @@ namespace BrivoTix.PageModels
                     if (changeParkingParameters != null)
                     {
                         iata = changeParkingParameters.Iata;
-                        FromDate = MinimumFromDateTime = changeParkingParameters.FromDate;
-                        ToDate = changeParkingParameters.ToDate;
+                        FromDate = MinimumFromDateTime = changeParkingParameters.FromDate.Date;
+                        ToDate = changeParkingParameters.ToDate.Date;
                         ToTime = changeParkingParameters.ToDate.TimeOfDay;
                         FromTime = changeParkingParameters.FromDate.TimeOfDay;
 
@@ -108,8 +111,8 @@ namespace BrivoTix.PageModels
                             // rather than the booking's own start, so an existing booking's dates
                             // can be moved forward.
                             MinimumFromDateTime = DateTime.Today;
-                            FromDate = data.From;
-                            ToDate = data.To;
+                            FromDate = data.From.Date;
+                            ToDate = data.To.Date;
                             ToTime = data.To.TimeOfDay;
                             FromTime = data.From.TimeOfDay;
                             changeReference = data.Reference;
