@@ -178,8 +178,9 @@ namespace BrivoTix.PageModels
             ShowErrorMessage(_connectivityService.IsConnectedToInternet());
 
             // System.Timers.Timer raises Elapsed on a thread-pool thread, so the refresh and its
-            // property changes run off the UI thread. A new timer is created on every appearance.
-            // Destroy disposes only the one held in this field.
+            // property changes run off the UI thread. A new timer is created on every appearance,
+            // and the one from the previous appearance is disposed.
+            refrestFlightTimer?.Dispose();
             refrestFlightTimer = new Timer(UPDATE_INTERVAL_FLIGHTS_SEC * 1000);
             refrestFlightTimer.Elapsed += UpdateAllData;
             refrestFlightTimer.Start();
@@ -818,9 +819,8 @@ namespace BrivoTix.PageModels
             var showShops = shopping?.Any() ?? false;
             var showEateries = eateries?.Any() ?? false;
             var showTips = tips?.Any() ?? false;
-            // Departure.AirportIata is dereferenced without a null check here, unlike the other
-            // tile arguments.
-            tempList.Add(new SplitFlightTileModel(TileType.BEFORE_SECURITY_SHOPPING, showShops ? Strings.OnAirportPage_ShoppingBrick : null, showShops ? "Shopping" : null, showShops ? GoToShoppingCommand : null, showEateries ? Strings.OnAirportPage_FoodDrinksBrick : null, showEateries ? "MatDrikke" : null, showEateries ? GoToFoodDrinksCommand : null, showTips ? Strings.OnAirportPage_TipsBrick : null, showTips ? "Tips" : null, showTips ? GoToTipsCommand : null, showShops ? shopping : null, showEateries ? eateries : null, showTips ? tips : null, Travel.Flight.Departure.AirportIata, null, null, null, Travel.Flight.Arrival?.AirportIata));
+            // Departure.AirportIata is read with a null check here, like the other tile arguments.
+            tempList.Add(new SplitFlightTileModel(TileType.BEFORE_SECURITY_SHOPPING, showShops ? Strings.OnAirportPage_ShoppingBrick : null, showShops ? "Shopping" : null, showShops ? GoToShoppingCommand : null, showEateries ? Strings.OnAirportPage_FoodDrinksBrick : null, showEateries ? "MatDrikke" : null, showEateries ? GoToFoodDrinksCommand : null, showTips ? Strings.OnAirportPage_TipsBrick : null, showTips ? "Tips" : null, showTips ? GoToTipsCommand : null, showShops ? shopping : null, showEateries ? eateries : null, showTips ? tips : null, Travel.Flight.Departure?.AirportIata, null, null, null, Travel.Flight.Arrival?.AirportIata));
             tempList.Add(new FlightTileModel(Strings.FlightPage_BaggageBeltLong, TileType.BAGGAGE_BELT, false, FlightTileTemplate.BaggageBelt, true));
 
             FlightTileList = new ObservableCollection<FlightTileModel>(tempList);
@@ -936,11 +936,12 @@ namespace BrivoTix.PageModels
 
             foreach (var facility in facilities)
             {
-                // Each facility is added at most once, at its first matching location. A null
-                // location or AirportLocation here throws, unlike the shopping version.
+                // Each facility is added at most once, at its first matching location. Locations
+                // without an id are skipped, as in the shopping version.
                 foreach (var location in facility.Locations)
-                    if (location.AirportLocation.Id.Equals(firstAirportLocation.ToString()) ||
-                        location.AirportLocation.Id.Equals(secondAirportLocation.ToString()))
+                    if (location?.AirportLocation?.Id != null &&
+                        (location.AirportLocation.Id.Equals(firstAirportLocation.ToString()) ||
+                        location.AirportLocation.Id.Equals(secondAirportLocation.ToString())))
                     {
                         eateries.Add(facility);
                         break;
