@@ -184,10 +184,10 @@ namespace BrivoTix.PageModels {
                 if (url.Contains ("login.example") || url.Contains ("https://localhost/YOUR_CLIENT_ID")) {
                     await WvLogin_Navigating (url);
                 } else {
-                    await _deviceService.OpenUrlAsync (url);
-                    // Cancelling stops the embedded browser from loading the link after it has
-                    // been opened outside the app.
+                    // Cancelling stops the embedded browser from loading the link, which is
+                    // opened outside the app instead.
                     arg.Cancel = true;
+                    await _deviceService.OpenUrlAsync (url);
                     IsBusy = IsLockingScreen = false;
                 }
             }
@@ -220,7 +220,7 @@ namespace BrivoTix.PageModels {
                     _isSuccess = refreshTokenResult && getClaims;
                 }
                 
-                if (string.IsNullOrEmpty(_authResponse.AccessToken) && _isSuccess) {
+                if (string.IsNullOrEmpty(_authResponse.AccessToken) || !_isSuccess) {
                     this.AppCenterCrashReport("WvLogin_Navigating", new Exception("Did not get AccessToken"), null);
                     await _profileCore.LogOut();
                     await _pageDialogService.DisplayAlertAsync(this.GetText("Error.Oops"),
