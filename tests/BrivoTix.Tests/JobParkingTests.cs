@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BrivoTix.PageModels;
 using BrivoTix.Pages;
 using Headless;
 using Xamarin.Forms;
@@ -24,6 +25,8 @@ namespace BrivoTix.Tests
             Screen.Type(Screen.Find("Discount code") + 1, "NOPE");
             TapButton("Find parking");
             Assert.Contains("No discount found for the code 'NOPE'", Screen.Print());
+            var search = (FindParkingPageModel)TestPhone.Shown.BindingContext;
+            var period = (search.FromDate.Add(search.FromTime), search.ToDate.Add(search.ToTime));
 
             Screen.Tap("P10 Premium");
             Screen.Tap("kr 199,-");
@@ -33,13 +36,15 @@ namespace BrivoTix.Tests
             Screen.Tap("☐");
             Assert.Contains("kr 839,-", Screen.Print());
 
-            // The terminal refuses: the app says so.
+            // The terminal refuses: the summary says so, and cancelling gives back the search period.
             TapButton("Pay");
-            Assert.Equal("The payment could not be completed. Please try again.", HeadlessPlatform.Dialogs.Single().Message);
-            Screen.Answer("Ok");
-            Screen.Back();
-            Screen.Back();
+            Assert.Empty(HeadlessPlatform.Dialogs);
             Assert.IsType<ParkingResumeReceiptPage>(TestPhone.Shown);
+            Assert.Contains("The payment could not be completed. Please try again.", Screen.Print());
+            TapButton("Cancel");
+            search = (FindParkingPageModel)TestPhone.Shown.BindingContext;
+            Assert.Equal(period, (search.FromDate.Add(search.FromTime), search.ToDate.Add(search.ToTime)));
+            Screen.Back();
 
             TestBackend.Store.ApprovePayments = true;
             try

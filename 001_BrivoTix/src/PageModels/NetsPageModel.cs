@@ -294,9 +294,15 @@ namespace BrivoTix.PageModels
 
                     break;
 
-                // Any other response code counts as failure and goes to the charging failure
-                // screen, even in the parking flow.
+                // Any other response code counts as failure; the parking flow returns to the
+                // resume page with the booking data, otherwise the charging failure screen is shown.
                 default:
+                    if (parkingContext)
+                    {
+                        await _navigationService.GoBackAsync(ConfirmationFailedParkingNavParam());
+                        break;
+                    }
+
                     await _pageDialogService.DisplayAlertAsync(this.GetText("ParkingServicePage.EvCharging.Title"), this.GetText("ParkingServicePage.EvCharging.Error.General"), "Ok");
 
                     await _navigationService.NavigateAsync(PageName.EvChargingConfirmationPage,
