@@ -413,7 +413,7 @@ namespace BrivoTix.PageModels
             // The fixed URL is passed as the return address for the payment terminal. An empty
             // credit card id is sent when no card is selected, so registration can go ahead
             // without a saved card.
-            var transactionRegistration = await _evChargingService.RegisterTransation(Iata, chargingPointId, connectorId, Email, creditCardId, "https://i-am-coming-back-from-payment.com", ParkingLot).ConfigureAwait(false);
+            var transactionRegistration = await _evChargingService.RegisterTransation(Iata, chargingPointId, connectorId, Email, creditCardId, "https://i-am-coming-back-from-payment.com", ParkingLot).ConfigureAwait(true);
             // Navigation to the payment terminal happens only when both a terminal URL and a
             // transaction id came back; either one alone falls through to the error branches
             // below.
