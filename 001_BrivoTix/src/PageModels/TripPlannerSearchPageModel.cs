@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -647,7 +648,7 @@ namespace BrivoTix.PageModels
             // A manual refresh moves the reference time to now, which drops any travel date passed
             // in from a flight card.
             contextNow = DateTime.Now;
-            await LoadNextRoutesFromStation(airport.Iata, true);
+            await LoadNextRoutesFromStation(airport?.Iata, true);
         }
 
         async Task LoadNextRoutesFromStation(string iata, bool isRefreshing)
@@ -908,7 +909,7 @@ namespace BrivoTix.PageModels
                 var timeFromPicker = SelectedDate.Date.Add(SelectedTime).ToUniversalTime();
 
                 //2020-06-19T10:30:00+0000
-                var tripSearchTime = timeFromPicker.ToString("yyyy-MM-ddTHH:mm:ss+0000");
+                var tripSearchTime = timeFromPicker.ToString("yyyy-MM-ddTHH:mm:ss+0000", CultureInfo.InvariantCulture);
 
                 // The last argument is true when the chosen time is an arrival time.
                 cydeRaQuery = CydeRaHelper.GetRouteQuery(fromStop, toStop, numberOfRoutes, tripSearchTime, !IsContextDeparture);
