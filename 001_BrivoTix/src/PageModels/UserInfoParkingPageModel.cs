@@ -165,7 +165,7 @@ namespace BrivoTix.PageModels
 		/// <summary>
 		/// This handles returns to the page. A ParkingLogin flag means the user came back from the
 		/// login page and the profile should be reloaded. Otherwise a ChangedCreditCardDTO from the
-		/// credit card page is expected, and a general error is shown if it is absent.
+		/// credit card page is read, and a general error is shown if its key arrives without a value.
 		/// </summary>
 		public override async void OnNavigatedTo(INavigationParameters parameters)
 		{
@@ -213,7 +213,7 @@ namespace BrivoTix.PageModels
 					CardExpiryDate = changedCreditCardDTO.SelectedCreditCard?.ExpiryDateFormatted;
 					creditCards = changedCreditCardDTO.CreditCards;
 				}	
-				else
+				else if (parameters.ContainsKey(NavParamKey.ChangedCreditCardDTO))
 				{
 					ErrorMessage = this.GetText("Error.General");
 					IsBusy = false;
