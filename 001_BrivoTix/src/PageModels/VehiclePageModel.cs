@@ -271,9 +271,9 @@ namespace BrivoTix.PageModels
 
             if (userProfile?.VehicleRegistrationPlates != null)
             {
-                // Stored format is comma-separated, e.g. "AB123, CD456" gives "AB123" and "
-                // CD456"; items are not trimmed, and an empty string yields one empty entry.
-                foreach (var vehicle in userProfile.VehicleRegistrationPlates.Split(',').ToList())
+                // Stored format is comma-separated, e.g. "AB123, CD456" gives "AB123" and
+                // "CD456"; items are trimmed, and empty entries are skipped.
+                foreach (var vehicle in userProfile.VehicleRegistrationPlates.Split(',').Select(v => v.Trim()).Where(v => v.Length > 0).ToList())
                 {
                     vehicles.Add(new VehicleViewModel(vehicle));
                 }
@@ -284,7 +284,7 @@ namespace BrivoTix.PageModels
 
         private async Task AddVehicleToList()
         {
-            if (string.IsNullOrWhiteSpace(NewRegNr))
+            if (string.IsNullOrWhiteSpace(NewRegNr) || userProfile == null || Vehicles == null)
             {
                 return;
             }
@@ -348,8 +348,8 @@ namespace BrivoTix.PageModels
         }
 
         /// <summary>
-        /// Serializes the list and writes it onto userProfile before the web call, so the local
-        /// profile holds the new plates even if the call fails.
+        /// Serializes the list and writes it onto userProfile before the web call; the previous
+        /// plates are restored if the call fails.
         /// </summary>
         private async Task<bool> UpdateVehicles(List<VehicleViewModel> vehicles)
         {
@@ -365,6 +365,7 @@ namespace BrivoTix.PageModels
                 vehicleString += i == 0 ? vehicles[i].VehicleNumber : ", " + vehicles[i].VehicleNumber;
             }
 
+            var previousPlates = userProfile.VehicleRegistrationPlates;
             userProfile.VehicleRegistrationPlates = vehicleString;
 
             try
@@ -375,6 +376,7 @@ namespace BrivoTix.PageModels
             }
             catch (Exception)
             {
+                userProfile.VehicleRegistrationPlates = previousPlates;
                 SaveFeedbackText = Strings.ProfilePage_SaveError;
                 SaveFeedbackIcon = "Feil.png";
                 return false;
