@@ -191,6 +191,7 @@ namespace BrivoTix.Pages
                 departureStatus.SetBinding (VisualElement.IsVisibleProperty, new Binding { Source = flightpage, Path = "BindingContext.Status.IsDepartureNewTime" });
                 departureStatus.Triggers.Add (new DataTrigger (typeof (ContentView)) {
                     Binding = new Binding { Source = flightpage, Path = "BindingContext.Status.DepartureIsDelayed" },
+                    Value = "true",
                     Setters = {
                         new Setter {
                             // Delays are highlighted with the warning yellow. The 3-unit padding
@@ -260,6 +261,7 @@ namespace BrivoTix.Pages
                 AutomationProperties.SetIsInAccessibleTree (arrivalStatus, false);
                 arrivalStatus.Triggers.Add (new DataTrigger (typeof (ContentView)) {
                     Binding = new Binding { Source = flightpage, Path = "BindingContext.Status.ArrivalIsDelayed" },
+                    Value = "true",
                     Setters = {
                         new Setter {
                             Property = VisualElement.BackgroundColorProperty,
