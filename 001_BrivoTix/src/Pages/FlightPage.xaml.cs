@@ -12,7 +12,7 @@ namespace BrivoTix.Pages
         protected override bool OnBackButtonPressed()
         {
             NavigateBack(this,null);
-            return false;
+            return true;
         }
 
         /// <summary>
