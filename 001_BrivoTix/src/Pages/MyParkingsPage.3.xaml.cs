@@ -70,7 +70,7 @@ namespace BrivoTix.Pages
 			missingAirportLabel.SetBinding(IsVisibleProperty, nameof(MyParkingsPageModel.MissingAirport));
 			var airportLabel = new Label();
 			airportLabel.SetBinding(Label.TextProperty, nameof(MyParkingsPageModel.SelectedAirportName));
-			airportLabel.SetBinding(AutomationIdProperty, nameof(MyParkingsPageModel.SelectAirportAutomationText));
+			airportLabel.SetBinding(AutomationProperties.NameProperty, nameof(MyParkingsPageModel.SelectAirportAutomationText));
 			var airportTap = new TapGestureRecognizer();
 			airportTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(MyParkingsPageModel.AirportSelectCommand));
 			airportLabel.GestureRecognizers.Add(airportTap);
