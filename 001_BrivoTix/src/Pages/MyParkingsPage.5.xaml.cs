@@ -84,7 +84,7 @@ namespace BrivoTix.Pages
                 else
                 {
                     // Keeps the continuation on the UI thread.
-                    await ViewModel.NavigateTo("BookingPage").ConfigureAwait(true);
+                    await ViewModel.NavigateTo("BookingPage", new NavigationParameters { { "Booking", model } }).ConfigureAwait(true);
                 }
             }
         }
