@@ -33,7 +33,12 @@ namespace BrivoTix.Pages
 			titleLabel.SetBinding(Label.TextProperty, "PageTitle");
 
 			var noResultLabel = new Label();
-			noResultLabel.SetBinding(VisualElement.IsVisibleProperty, "HasParkigResult");
+			noResultLabel.Triggers.Add(new DataTrigger(typeof(Label))
+			{
+				Binding = new Binding("HasParkigResult"),
+				Value = true,
+				Setters = { new Setter { Property = VisualElement.IsVisibleProperty, Value = false } }
+			});
 			noResultLabel.SetBinding(Label.TextProperty, "NoIdeaError");
 
 			var errorButton = new Button();
@@ -61,7 +66,12 @@ namespace BrivoTix.Pages
 			productRow.Children.Add(parkingPriceLabel);
 
 			var productOnlyLabel = new Label();
-			productOnlyLabel.SetBinding(VisualElement.IsVisibleProperty, "HasExtras");
+			productOnlyLabel.Triggers.Add(new DataTrigger(typeof(Label))
+			{
+				Binding = new Binding("HasExtras"),
+				Value = true,
+				Setters = { new Setter { Property = VisualElement.IsVisibleProperty, Value = false } }
+			});
 			productOnlyLabel.SetBinding(Label.TextProperty, "Product");
 
 			var referenceLabel = new Label();
