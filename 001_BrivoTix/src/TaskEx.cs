@@ -56,14 +56,15 @@ namespace BrivoTix
 			if (action == null)
 				throw new ArgumentNullException(nameof(action));
 
-			// The action runs even when the task faulted or was cancelled; reading Result then
-			// throws before the task's own exception is rethrown.
+			// The action runs even when the task faulted or was cancelled; it then receives the
+			// default value before the task's own exception is rethrown.
 			return task.ContinueWith(tResult =>
 			{
+				var result = tResult.Status == TaskStatus.RanToCompletion ? tResult.Result : default(TResult);
 				if (forceHandleOnMainThread)
-					Xamarin.Forms.Device.BeginInvokeOnMainThread(() => action.Invoke(tResult.Result));
+					Xamarin.Forms.Device.BeginInvokeOnMainThread(() => action.Invoke(result));
 				else
-					action.Invoke(tResult.Result);
+					action.Invoke(result);
 
 				// Rethrows the first inner exception, so callers see the original error instead of
 				// an AggregateException.
