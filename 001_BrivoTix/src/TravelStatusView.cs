@@ -74,11 +74,11 @@ namespace BrivoTix
         public bool ShouldShowBeltStatus => _flight != null && (_flight.Arrival.IsArrived && HasBeltStatus);
 
         /// <summary>
-        /// Unlike the belt variant, this one also tolerates missing metadata.
+        /// Like the belt variant, this one also tolerates missing metadata.
         /// </summary>
         public bool ShouldShowCheckinGateNotAvailableForInternationalStatus => _flight?.DepartureMetadata != null && _flight.DepartureMetadata.International;
 
-        public bool ShouldShowBeltNotAvailableForInternationalStatus => _flight != null && _flight.ArrivalMetadata.International && _flight.Departure.IsDepartured;
+        public bool ShouldShowBeltNotAvailableForInternationalStatus => _flight?.ArrivalMetadata != null && _flight.ArrivalMetadata.International && _flight.Departure.IsDepartured;
 
         #endregion
 
@@ -193,12 +193,12 @@ namespace BrivoTix
         public bool DepartureIsCancelled => "C".Equals(_flight?.Departure?.StatusCode);
         public bool ArrivalIsCancelled => "C".Equals(_flight?.Arrival?.StatusCode);
         /// <summary>
-        /// StatusDepartureDate is a string and DepartureDate a DateTime?, so Equals never matches;
-        /// any departure status code therefore counts as a new time. Throws if the flight is null
+        /// StatusDepartureDate is compared with DepartureDate in the same HH:mm format, so a departure
+        /// status code counts as a new time only when the times differ. Throws if the flight is null
         /// but a status is present cannot happen, since HasDepartureStatus is then false.
         /// </summary>
-        public bool IsDepartureNewTime => "E".Equals(_flight?.Departure?.StatusCode) || (HasDepartureStatus && !StatusDepartureDate.Equals(DepartureDate));
-        public bool IsArrivalNewTime => "E".Equals(_flight?.Arrival?.StatusCode) || (HasArrivalStatus && !StatusArrivalDate.Equals(ArrivalDate));
+        public bool IsDepartureNewTime => "E".Equals(_flight?.Departure?.StatusCode) || (HasDepartureStatus && !string.Equals(StatusDepartureDate, DepartureDate?.ToString(@"HH\:mm")));
+        public bool IsArrivalNewTime => "E".Equals(_flight?.Arrival?.StatusCode) || (HasArrivalStatus && !string.Equals(StatusArrivalDate, ArrivalDate?.ToString(@"HH\:mm")));
         public bool IsDepartureScheduleChanged => DepartureIsCancelled || DepartureIsDelayed;
         public bool IsArrivalScheduleChanged => ArrivalIsCancelled || ArrivalIsDelayed;
         public bool IsDepartureTimeReplaced => IsDepartureNewTime || IsDepartureScheduleChanged;
