@@ -69,9 +69,11 @@ namespace BrivoTix.ViewModels
 		string GetTransportIcon()
         {
 			string iconName = string.Empty;
-			// Enum.Parse is case-sensitive and throws on an empty or unknown name, so a parking
-			// with no transfers (TransferMethod is then empty) fails here. Methods other than Walk
+			// Enum.Parse is case-sensitive and throws on an unknown name; a parking with no
+			// transfers (TransferMethod is then empty) gives no icon. Methods other than Walk
 			// and Bus give no icon.
+			if (string.IsNullOrEmpty(TransferMethod))
+				return iconName;
 			switch (Enum.Parse(typeof(TransportMethod), TransferMethod))
 			{
 				case TransportMethod.Walk:
