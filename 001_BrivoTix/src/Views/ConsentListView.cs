@@ -54,6 +54,17 @@ namespace BrivoTix.Views
 		/// </summary>
 		private void ItemSourcePropertyChanged(object oldValue, object newValue)
 		{
+			// Removes the previous rows and their subscriptions before adding the new ones.
+			foreach (var child in Children)
+			{
+				if (child is ConsentView oldView)
+				{
+					oldView.ConsentToggled -= Handle_Toggled;
+					oldView.LinkTapped -= ConsentView_LinkTapped;
+				}
+			}
+			Children.Clear();
+
 			//Adds the new consents below a divider.
 			if (newValue == null) return;
 			var consents = newValue as List<Consent>;
