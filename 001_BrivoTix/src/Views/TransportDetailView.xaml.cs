@@ -36,8 +36,7 @@ namespace BrivoTix.Views
         }
 
         /// <summary>
-        /// Rows are only added and never cleared, so each new list appends its legs below any rows
-        /// already shown.
+        /// Rows from any previous list are cleared, so each new list replaces the legs already shown.
         /// </summary>
         private void ItemSourcePropertyChanged(List<CydeRaTripBasicLegInfo> newValue)
         {
@@ -45,6 +44,8 @@ namespace BrivoTix.Views
             {
                 return;
             }
+
+            this.Children.Clear();
 
             // One TransportServiceQuayView per leg, stacked in list order.
             foreach (var item in newValue)
