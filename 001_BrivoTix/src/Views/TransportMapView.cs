@@ -51,8 +51,11 @@ namespace BrivoTix.Views
             // building steps below then dereference it.
             legList = newValue as List<CydeRaTripBasicLegInfo>;
             RowSpacing = 0;
-            // Rows and columns are appended on every non-null change, so a second assignment adds
-            // more definitions and a second map.
+            // Earlier children, rows and columns are removed on every non-null change before the
+            // layout is rebuilt.
+            Children.Clear();
+            ColumnDefinitions.Clear();
+            RowDefinitions.Clear();
             ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(15, GridUnitType.Absolute) });
             ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
@@ -357,7 +360,10 @@ namespace BrivoTix.Views
             var tempStepSize = skipDistance;
 
             // Number of dots derived from the step. For 100 m it is Floor(1 / 0.16) = 6. Very
-            // short walks can give a step of 0 when distance / 6 floors to 0 (1 to 6 m).
+            // short walks can give a step of 0 when distance / 6 floors to 0 (1 to 6 m), and then
+            // no intermediate dots are drawn.
+            if (skipDistance <= 0)
+                return;
             int numberOfCirclesToDraw = (int)Math.Floor(1 / skipDistance);
 
             for (var i = 0; i < numberOfCirclesToDraw; i++)
