@@ -85,8 +85,9 @@ namespace BrivoTix.Views
 
         /// <summary>
         /// A leg is drawn only while its index is below maxResult. A chevron follows each drawn leg
-        /// except the last leg and the one at maxResult - 1. That index gets the dots marker and
-        /// the spoken "can't show more" note instead. Indices at or above maxResult add nothing.
+        /// except the last leg and the one at maxResult - 1. That index, unless it is the last leg,
+        /// gets the dots marker and the spoken "can't show more" note instead. Indices at or above
+        /// maxResult add nothing.
         /// </summary>
         void AddStepToView(List<CydeRaTripBasicLegInfo> list, int i, int maxResult)
         {
@@ -106,7 +107,7 @@ namespace BrivoTix.Views
                     Children.Add(CreateLegView(new CydeRaTripBasicLegInfo() { ModeIcon = "Chevron_black.png", ShortName = string.Empty, ExpectedStartTime = string.Empty }));
                 }
                 
-                if ( i == maxResult - 1)
+                if ( i == maxResult - 1 && i != list.Count() - 1)
                 {
                     Children.Add(CreateLegView(new CydeRaTripBasicLegInfo() { ModeIcon = "meny_dots_horizontal.png", ShortName = string.Empty, ExpectedStartTime = string.Empty }));
                     automationList.Add(this.GetText("TripPlanner.CantShowMoreSteps"));
@@ -264,7 +265,7 @@ namespace BrivoTix.Views
             }
             else
             {
-                automationList.Add(this.GetText("TripPlanner.At") +" " + legStartTimeLabel.Text + ". "); 
+                automationList.Add(this.GetText("TripPlanner.At") +" " + leg.ExpectedStartTime + ". "); 
             }
             return legStartTimeLabel;
         }
