@@ -58,7 +58,7 @@ namespace BrivoTix.Views
             Children.Add(icon, 1, 0);
             Children.Add(quayContainer, 2, 0);
             // Runs last so the spoken summary describes the finished row; it also reads
-            // IntermediateQuays directly, so it relies on that list being non-null.
+            // IntermediateQuays directly, treating a null list as having no stops.
             SetAutomationText();
         }
 
@@ -404,14 +404,14 @@ namespace BrivoTix.Views
         private void SetAutomationText()
         {
             // The spacing inside the parentheses differs from the visible label.
-            var numberOfStops = $"{_leg.IntermediateQuays.Count()} {this.GetText("TripPlanner.Stops")} ( {GetTotalTravelTimeOfQuayList()} )";
+            var numberOfStops = $"{(_leg.IntermediateQuays?.Count() ?? 0)} {this.GetText("TripPlanner.Stops")} ( {GetTotalTravelTimeOfQuayList()} )";
             var accessibleInfo = string.Empty;
 
             // Walking legs start with the origin and "at" before the time; they add the stop count
             // only when there are intermediate stops.
             if (_leg.ModeIsFeet)
             {
-                if (_leg.IntermediateQuays.Count() > 0)
+                if ((_leg.IntermediateQuays?.Count() ?? 0) > 0)
                 {
                     accessibleInfo = $"{GetAccessibleTravelMode(_leg.Mode)}, {_leg.FromPlace}, {this.GetText("TripPlanner.At")} {_leg.ExpectedStartTime} {this.GetText("SearchPage.To")} {_leg.ToPlaceName}. {numberOfStops}.";
                 }
