@@ -741,15 +741,14 @@ namespace BrivoTix.PageModels
 		/// <summary>
 		/// Plates are stored as one comma-separated string. "AB12345,CD67890" gives two vehicles.
 		/// Entries are not trimmed here; callers trim VehicleNumber when they use it. A null
-		/// profile or null plates give an empty list, and an empty string gives one entry with an
-		/// empty number.
+		/// profile, null plates or an empty string give an empty list.
 		/// </summary>
 		private List<VehicleViewModel> UserVehicles(UserProfile profile)
 		{
 			var ret = new List<VehicleViewModel>();
 			if (profile?.VehicleRegistrationPlates != null)
 			{
-				var vehicles = profile.VehicleRegistrationPlates.Split(',').ToList();
+				var vehicles = profile.VehicleRegistrationPlates.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 				foreach(var vehicle in vehicles)
 				{
 					ret.Add(new VehicleViewModel(vehicle));
