@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace BrivoTix.Pages
-{
-    public partial class FindParkingPage : BaseContentPage
-    {
-    }
-}
