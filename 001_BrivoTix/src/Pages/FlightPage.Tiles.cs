@@ -5,10 +5,11 @@ using Xamarin.Forms.Internals;
 namespace BrivoTix.Pages
 {
     /// <summary>
-    /// The tile templates that FlightPage.2 puts in its resources. The security and flight-image
-    /// tiles are the decompiled loaders of FlightPage.4 and .7, given here their other half (the
-    /// parents they search for the page named "flightpage" and for resources); the four countdown
-    /// and status tiles are the DataTemplates of FlightPage.xaml and FlightPage.2.xaml in code.
+    /// The tile templates that FlightPage.Layout.cs puts in its resources. The security and
+    /// flight-image tiles are the decompiled loaders of FlightPage.SecurityTile.cs and
+    /// FlightPage.FlightImageTile.cs, given here their other half (the parents they search for the
+    /// page named "flightpage" and for resources); the four countdown and status tiles are the
+    /// DataTemplates of FlightPage.xaml and FlightPage.StatusTemplates.xaml in code.
     /// </summary>
     public partial class FlightPage : BaseContentPage
     {

@@ -4,7 +4,7 @@ using Xamarin.Forms;
 namespace BrivoTix.Pages
 {
     /// <summary>
-    /// The other half of the decompiled booking card (MyParkingsPage.4): the page field the XAML
+    /// The other half of the decompiled booking card (MyParkingsPage.BookingCard.cs): the page field the XAML
     /// would name, the loader's parents and root, and the card's expanded content (ht), which is
     /// the booking-details Grid of MyParkingsPage.xaml built in code; its buttons bind to the
     /// page's BindingContext, as the XAML did through x:Reference myParkingsPage.

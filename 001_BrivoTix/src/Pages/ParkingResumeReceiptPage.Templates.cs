@@ -1,8 +1,8 @@
 namespace BrivoTix.Pages
 {
     /// <summary>
-    /// The extras row's loader that ParkingResumeReceiptPage.2 names: the offer-line row of
-    /// ParkingResumeReceiptPage.3.
+    /// The extras row's loader that ParkingResumeReceiptPage.Layout.cs names: the offer-line row of
+    /// ParkingResumeReceiptPage.OfferLineTemplate.cs.
     /// </summary>
     public partial class ParkingResumeReceiptPage : BaseContentPage
     {

@@ -1,8 +1,8 @@
 namespace BrivoTix.Pages
 {
     /// <summary>
-    /// The result row's loader that SearchTravelPage.2 names: it builds the row of
-    /// SearchTravelPage.5 for the page it was given as root.
+    /// The result row's loader that SearchTravelPage.Layout.cs names: it builds the row of
+    /// SearchTravelPage.TravelItem.cs for the page it was given as root.
     /// </summary>
     public partial class SearchTravelPage : BaseContentPage
     {
