@@ -6,7 +6,7 @@ namespace BrivoTix.Pages
 {
     public partial class FlightPage : BaseContentPage
     {
-        private sealed partial class ih
+        private sealed partial class FlightImageTemplate
         {
             internal object LoadDataTemplate ()
             {

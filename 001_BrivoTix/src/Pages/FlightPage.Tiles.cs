@@ -18,14 +18,14 @@ namespace BrivoTix.Pages
             internal object[] parentValues;
         }
 
-        private sealed partial class ih
+        private sealed partial class FlightImageTemplate
         {
             internal object[] parentValues;
         }
 
         private object LoadSecurityTemplate() => new FlightTileTemplate { parentValues = TileParents() }.LoadDataTemplate();
 
-        private object LoadFlightImageTemplate() => new ih { parentValues = TileParents() }.LoadDataTemplate();
+        private object LoadFlightImageTemplate() => new FlightImageTemplate { parentValues = TileParents() }.LoadDataTemplate();
 
         private object LoadUntilDepartureTemplate() => CreateStatusTile("Status.TimeUntilDepartureAccessibility", "Status.TimeUntilDeparture",
             new XtraLargeLabelBold { HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center });

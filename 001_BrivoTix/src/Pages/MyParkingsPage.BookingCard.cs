@@ -14,8 +14,8 @@ namespace BrivoTix.Pages
         {
             /// <summary>
             /// Builds one booking card: a container grid holding an Expander whose header is built
-            /// here and whose content template is loaded later by ht. Each call returns a fresh
-            /// tree, so no element is shared between cards.
+            /// here and whose content template is loaded later by BookingDetailsTemplate. Each call
+            /// returns a fresh tree, so no element is shared between cards.
             /// </summary>
             internal object LoadDataTemplate()
             {
@@ -153,7 +153,7 @@ namespace BrivoTix.Pages
                 templateParents[0] = contentTemplate;
                 templateParents[1] = expander;
                 templateParents[2] = container;
-                var contentLoader = new ht { parentValues = templateParents, root = root };
+                var contentLoader = new BookingDetailsTemplate { parentValues = templateParents, root = root };
                 ((IDataTemplate)contentTemplate).LoadTemplate = contentLoader.LoadDataTemplate;
                 expander.ContentTemplate = contentTemplate;
 

@@ -4,10 +4,11 @@ using Xamarin.Forms;
 namespace BrivoTix.Pages
 {
     /// <summary>
-    /// The other half of the decompiled booking card (MyParkingsPage.BookingCard.cs): the page field the XAML
-    /// would name, the loader's parents and root, and the card's expanded content (ht), which is
-    /// the booking-details Grid of MyParkingsPage.xaml built in code; its buttons bind to the
-    /// page's BindingContext, as the XAML did through x:Reference myParkingsPage.
+    /// The other half of the decompiled booking card (MyParkingsPage.BookingCard.cs): the page
+    /// field the XAML would name, the loader's parents and root, and the card's expanded content
+    /// (BookingDetailsTemplate), which is the booking-details Grid of MyParkingsPage.xaml built in
+    /// code; its buttons bind to the page's BindingContext, as the XAML did through x:Reference
+    /// myParkingsPage.
     /// </summary>
     public partial class MyParkingsPage : BaseContentPage
     {
@@ -19,7 +20,7 @@ namespace BrivoTix.Pages
             internal Page root;
         }
 
-        private sealed class ht
+        private sealed class BookingDetailsTemplate
         {
             internal object[] parentValues;
             internal Page root;
