@@ -301,6 +301,10 @@ namespace BrivoTix.PageModels
         {
             base.Initialize(parameters);
 
+            // The screen reader state is read once here, before any BookingViewModel is built. It
+            // is handed to every BookingViewModel and gates OnParkingSelected.
+            voActivated = _deviceService.IsScreenReaderActive();
+
             // When bookings arrive as a navigation parameter, they are shown directly without
             // fetching, and searching for an unlinked booking is turned off.
             var parkings = parameters.GetValue<List<Booking>>(NavParamKey.MyParkings);
@@ -316,10 +320,6 @@ namespace BrivoTix.PageModels
                 // searching.
                 IsRefreshing = CanFindParking = true;
             }
-
-            // The screen reader state is read once here. It is handed to every BookingViewModel
-            // built later and gates OnParkingSelected.
-            voActivated = _deviceService.IsScreenReaderActive();
         }
 
         /// <summary>
