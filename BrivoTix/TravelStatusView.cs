@@ -384,9 +384,9 @@ namespace BrivoTix
                 return false;
             }
 
-            // The first condition already covers "D". With a departure code but no arrival code, a
-            // status counts only when cancelled.
-            if (!string.IsNullOrEmpty(_flight?.Departure?.StatusCode) || "D".Equals(_flight?.Departure?.StatusCode))
+            // With no departure code or a departed one ("D"), and no arrival code, a status counts
+            // only when cancelled.
+            if (string.IsNullOrEmpty(_flight?.Departure?.StatusCode) || "D".Equals(_flight?.Departure?.StatusCode))
             {
                 if (string.IsNullOrEmpty(_flight?.Arrival?.StatusCode))
                 {
