@@ -86,6 +86,7 @@ namespace BrivoTix.Pages
 			var extrasLayout = new StackLayout();
 			extrasLayout.SetBinding(VisualElement.IsVisibleProperty, "HasExtras");
 			extrasLayout.SetBinding(BindableLayout.ItemsSourceProperty, "Extras");
+			BindableLayout.SetItemTemplate(extrasLayout, CreateOfferlineTemplate());
 
 			var userNameLabel = new Label();
 			userNameLabel.SetBinding(Label.TextProperty, "UserName");
